@@ -1,0 +1,21 @@
+namespace MyXPButton
+{
+	/// <summary>
+	/// Shape and colour-scheme choices for the XP-style button.
+	/// </summary>
+	public class emunType
+	{
+		//定义button的shape
+		public enum BtnShape
+			{
+				Rectangle,
+				Ellipse
+			};
+
+		public enum XPStyle{Default,Blue,OliveGreen,Silver};	
+	
+		public emunType()
+		{
+		}
+	}
+}
