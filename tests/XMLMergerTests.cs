@@ -1,0 +1,36 @@
+using System.IO;
+using System.Xml;
+using XMLMerger;
+using Xunit;
+
+namespace Tests
+{
+	public class XMLMergerTests
+	{
+		[Fact]
+		public void MergeAddsTheUpdateSectionsTheOriginalLacksAndKeepsItsOwn()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Directory.CreateDirectory(dir);
+			string ori = Path.Combine(dir, "old.xml"), upd = Path.Combine(dir, "new.xml"), dest = Path.Combine(dir, "out.xml");
+			File.WriteAllText(ori, "<ApplicationConfig><Printer>Mine</Printer></ApplicationConfig>");
+			File.WriteAllText(upd, "<ApplicationConfig><Printer>Theirs</Printer><Language>EN</Language></ApplicationConfig>");
+
+			Assert.Equal(1, new CXMLMerger().mergeFiles(ori, upd, dest));
+
+			XmlDocument merged = new XmlDocument();
+			merged.Load(dest);
+			Assert.Equal("Mine", merged.SelectSingleNode("/ApplicationConfig/Printer").InnerText);
+			Assert.Equal("EN", merged.SelectSingleNode("/ApplicationConfig/Language").InnerText);
+			Assert.Equal(2, merged.DocumentElement.ChildNodes.Count);
+		}
+
+		[Fact]
+		public void MergeFailsOnAFileThatIsNotXml()
+		{
+			string bad = Path.GetTempFileName();
+			File.WriteAllText(bad, "not xml");
+			Assert.Equal(0, new CXMLMerger().mergeFiles(bad, bad, bad + ".out"));
+		}
+	}
+}
