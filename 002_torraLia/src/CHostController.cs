@@ -640,7 +640,7 @@ namespace torraLia
 
 			DatabaseController lDBC = new DatabaseController();
 			string lSQL = "SELECT AppUser.*, company.name, company.deleted FROM AppUser, company " + 
-				" where company.company_id = appuser.company_id and deleted = 0 order by firstname,lastname";
+				" where company.company_id = appuser.company_id and appuser.deleted = 0 order by firstname,lastname";
 			DataSet lDS = lDBC.getDataSet(lSQL, "hosts");
 			// Same licence cap as getAllHostsDataSet, applied to this joined result, which is not
 			// cached.

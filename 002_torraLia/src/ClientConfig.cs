@@ -30,6 +30,8 @@ namespace torraLia
             Badge_only,
             WebService,
             App_only,
+            Client = Badge_and_App,
+            Database = App_only,
         }
 
         

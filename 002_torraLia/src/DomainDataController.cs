@@ -1152,7 +1152,7 @@ namespace torraLia
 					BadgeController.saveBadge(pBadge);
 					CHost aHost = HostController.getHost(pBadge.HostId);
 					if(!pSuppressNotification)
-						if(!pBadge.RecurringGuest && 
+						if(!pBadge.RecurringGuest && aHost != null &&
 							(ConfigurationController.clientConfig.AutoSMSNotification ||
 							ConfigurationController.clientConfig.AutoEmailNotification))
 						{

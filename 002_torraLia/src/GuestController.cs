@@ -492,9 +492,7 @@ namespace torraLia{
 					throw new Exception("no such guest");
 				}
 				else{
-					// Only four columns are selected, so the returned guest has no email, phone or
-					// image data.
-					filter = "SELECT participant_id,firstname,lastname,company FROM participant WHERE " + filter;
+					filter = "SELECT * FROM participant WHERE " + filter;
 				}
 
 
@@ -579,7 +577,7 @@ namespace torraLia{
 				// A badge is included when its span overlaps the day at all: it ends after the day
 				// starts and starts before the day ends. Recurring badges count whatever their
 				// state.
-				query = "SELECT firstname + ' ' + lastname + ' (' + company + ')' AS name from badge, participant WHERE (badge.state = 'pre' OR badge.is_recurring = 1) AND badge.end_date > "+evmeRo.Tools.findDayStart(pOnDate).ToString("yyyyMMddHHmmss")+" AND  badge.start_date < "+evmeRo.Tools.findDayEnd(pOnDate).ToString("yyyyMMddHHmmss")+" AND participant.participant_id = badge.participant_id ORDER BY name";
+				query = "SELECT firstname [CONCATOPERATOR] ' ' [CONCATOPERATOR] lastname [CONCATOPERATOR] ' (' [CONCATOPERATOR] company [CONCATOPERATOR] ')' AS name from badge, participant WHERE (badge.state = 'pre' OR badge.is_recurring = 1) AND badge.end_date > "+evmeRo.Tools.findDayStart(pOnDate).ToString("yyyyMMddHHmmss")+" AND  badge.start_date < "+evmeRo.Tools.findDayEnd(pOnDate).ToString("yyyyMMddHHmmss")+" AND participant.participant_id = badge.participant_id ORDER BY name";
 				
 				System.Data.DataSet lDS = lDB.getDataSet(query);
 				ArrayList lGuestNames = new ArrayList();

@@ -1,0 +1,4 @@
+namespace torraLia
+{
+	public enum SortDirection { Ascending, Descending }
+}
