@@ -1059,10 +1059,10 @@ namespace SQLBrowser
 
 				try 
 				{
-					// In the silent constructor resultDG is null, so this can throw; the inner
-					// catch keeps the error text already set.
-					resultDG.DataSource=null;
+					// The result is dropped first: in the silent constructor resultDG is null, so the
+					// next line throws, and the inner catch keeps the error text already set.
 					aResultDataSet=null;
+					resultDG.DataSource=null;
 				} 
 				catch(Exception) 
 				{

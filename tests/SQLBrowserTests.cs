@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using SQLBrowser;
+using Xunit;
+
+namespace Tests
+{
+	[Collection("database")]
+	public class SQLBrowserTests
+	{
+		private readonly string aDir;
+
+		public SQLBrowserTests()
+		{
+			new TestDatabase();
+			aDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Directory.CreateDirectory(aDir);
+		}
+
+		private string script(string pSql)
+		{
+			string lFile = Path.Combine(aDir, "script.sql");
+			File.WriteAllText(lFile, pSql);
+			return lFile;
+		}
+
+		[Fact]
+		public void AScriptIsExportedSilentlyAsCsv()
+		{
+			string lOut = Path.Combine(aDir, "out.csv");
+			new SQLForm(new string[] { script("SELECT firstname, lastname FROM participant WHERE participant_id <= 2 ORDER BY participant_id"), lOut });
+			Assert.Equal(new[] { "John,Smith", "Eva,Nielsen" }, File.ReadAllLines(lOut));
+		}
+
+		[Fact]
+		public void AFailedStatementDoesNotExportThePreviousRowsAgain()
+		{
+			string lOut = Path.Combine(aDir, "out.csv");
+			new SQLForm(new string[] { script("SELECT firstname FROM participant WHERE participant_id = 1; SELECT * FROM no_such_table"), lOut });
+			Assert.Equal(new[] { "John" }, File.ReadAllLines(lOut));
+		}
+
+		[Fact]
+		public void ADaysExportFillsThePeriodAndTakesATabSeparator()
+		{
+			string lOut = Path.Combine(aDir, "out.csv");
+			new SQLForm(new string[] { script("SELECT '[[D:startdate]]', '[[D:enddate]]', 'a,b'"), "2", lOut, "tab" });
+			string[] lFields = File.ReadAllLines(lOut)[0].Split('\t');
+			Assert.Equal(DateTime.Now.AddDays(-2).ToString("MM-dd-yyyy"), lFields[0]);
+			Assert.Equal(DateTime.Now.ToString("MM-dd-yyyy"), lFields[1]);
+			Assert.Equal("a,b", lFields[2]);
+		}
+
+		[Fact]
+		public void AValueHoldingTheSeparatorIsQuoted()
+		{
+			Assert.Equal("\"a;b\"", SQLForm.GetWriteableValue("a;b", ";"));
+			Assert.Equal("a,b", SQLForm.GetWriteableValue("a,b", ";"));
+			Assert.Equal("", SQLForm.GetWriteableValue(DBNull.Value, ";"));
+		}
+	}
+}
