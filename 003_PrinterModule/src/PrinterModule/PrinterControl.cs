@@ -230,10 +230,6 @@ namespace PrinterModule {
 						{
 							printThread.Start();
 						}
-
-						// Clearing here stops badges from the shared pools being printed again by
-						// the next printBadges call.
-						pPool.aBadgePool.Clear();
 					}
 					else if(
 						ConfigurationController.clientConfig.Printer == "" &&
@@ -242,6 +238,9 @@ namespace PrinterModule {
 						CExamplePreviewForm myExamPrevForm = new CExamplePreviewForm();
 						myExamPrevForm.ShowDialog();
 					}
+					// Clearing after every job, printed or not, stops badges from the shared pools
+					// being printed again by the next printBadges call.
+					pPool.aBadgePool.Clear();
 				}
 			}
 			catch (Exception e) {
