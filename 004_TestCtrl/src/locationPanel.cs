@@ -215,7 +215,7 @@ namespace TestCtrl
             this.deleteButton.AdjustImageLocation = new System.Drawing.Point(0, 0);
             resources.ApplyResources(this.deleteButton, "deleteButton");
             this.deleteButton.BtnShape = MyXPButton.emunType.BtnShape.Rectangle;
-            this.deleteButton.BtnStyle = MyXPButton.emunType.XPStyle.Standar;
+            this.deleteButton.BtnStyle = MyXPButton.emunType.XPStyle.Standard;
             this.deleteButton.Image = global::TestCtrl.Properties.Resources.delete;
             this.deleteButton.Name = "deleteButton";
             this.deleteButton.Click += new System.EventHandler(this.deleteButton_Click);
@@ -225,7 +225,7 @@ namespace TestCtrl
             this.saveButton.AdjustImageLocation = new System.Drawing.Point(0, 0);
             resources.ApplyResources(this.saveButton, "saveButton");
             this.saveButton.BtnShape = MyXPButton.emunType.BtnShape.Rectangle;
-            this.saveButton.BtnStyle = MyXPButton.emunType.XPStyle.Standar;
+            this.saveButton.BtnStyle = MyXPButton.emunType.XPStyle.Standard;
             this.saveButton.Image = global::TestCtrl.Properties.Resources.accept;
             this.saveButton.Name = "saveButton";
             this.saveButton.Click += new System.EventHandler(this.saveButton_Click);
@@ -235,7 +235,7 @@ namespace TestCtrl
             this.newButton.AdjustImageLocation = new System.Drawing.Point(0, 0);
             resources.ApplyResources(this.newButton, "newButton");
             this.newButton.BtnShape = MyXPButton.emunType.BtnShape.Rectangle;
-            this.newButton.BtnStyle = MyXPButton.emunType.XPStyle.Standar;
+            this.newButton.BtnStyle = MyXPButton.emunType.XPStyle.Standard;
             this.newButton.Image = global::TestCtrl.Properties.Resources.add;
             this.newButton.Name = "newButton";
             this.newButton.Click += new System.EventHandler(this.newButton_Click);

@@ -9,10 +9,11 @@ namespace MyXPButton
 		public enum BtnShape
 			{
 				Rectangle,
-				Ellipse
+				Ellipse,
+				Standard
 			};
 
-		public enum XPStyle{Default,Blue,OliveGreen,Silver};	
+		public enum XPStyle{Default,Blue,OliveGreen,Silver,Standard,Flat};	
 	
 		public emunType()
 		{
