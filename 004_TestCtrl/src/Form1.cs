@@ -43,7 +43,7 @@ namespace TestCtrl
         private locationPanel locationPanel1;
         private badgePanel badgePanel1;
         private guestListPanel guestListPanel1;
-        private TestCtrl.panels.cardTypePanel cardTypePanel1;
+        private cardTypePanel cardTypePanel1;
         private TestCtrl.panels.preRegistrationsOverPanel preRegistrationsOverPanel1;
         private TestCtrl.panels.allRegistrationsOverviewPanel allRegistrationsOverPanel1;
         private TestCtrl.panels.CompaniesPanel companiesPanel1;
@@ -393,7 +393,7 @@ namespace TestCtrl
 
             // Initialize locationPanel
             SplashScreen.SplashScreen.SetStatus(CTools.getTranslation("msg_ini_locations"));
-            locationPanel1 = new TestCtrl.panels.locationPanel(this);
+            locationPanel1 = new locationPanel(this);
             locationPanel1.Location = vLayerPosition;
             locationPanel1.Size = vLayerSize;
             locationPanel1.Anchor = (AnchorStyles.Bottom | AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
@@ -401,7 +401,7 @@ namespace TestCtrl
 
             // Initialize hostlistPanel
             SplashScreen.SplashScreen.SetStatus(CTools.getTranslation("msg_ini_hosts"));
-            hostListPanel1 = new TestCtrl.panels.hostListPanel(this);
+            hostListPanel1 = new hostListPanel(this);
             hostListPanel1.Location = vLayerPosition;
             hostListPanel1.Size = vLayerSize;
             hostListPanel1.Anchor = (AnchorStyles.Bottom | AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
@@ -409,7 +409,7 @@ namespace TestCtrl
 
             // Initialize guestListPanel
             SplashScreen.SplashScreen.SetStatus(CTools.getTranslation("msg_ini_guests"));
-            guestListPanel1 = new TestCtrl.panels.guestListPanel(this);
+            guestListPanel1 = new guestListPanel(this);
             guestListPanel1.Location = vLayerPosition;
             guestListPanel1.Size = vLayerSize;
             guestListPanel1.Anchor = (AnchorStyles.Bottom | AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
@@ -425,7 +425,7 @@ namespace TestCtrl
 
             // Initialize CardTypesPanel
             SplashScreen.SplashScreen.SetStatus(CTools.getTranslation("msg_ini_cardtypes"));
-            cardTypePanel1 = new TestCtrl.panels.cardTypePanel(this);
+            cardTypePanel1 = new cardTypePanel(this);
             cardTypePanel1.Location = vLayerPosition;
             cardTypePanel1.Size = vLayerSize;
             cardTypePanel1.Anchor = (AnchorStyles.Bottom | AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);

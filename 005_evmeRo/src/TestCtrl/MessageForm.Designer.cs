@@ -9,7 +9,8 @@ namespace TestCtrl
 {
     public enum ICON
     {
-        None, Phone, Ok, Email, Alert, MouseRightButtonDoubleClick
+        None, Phone, Ok, Email, Alert, MouseRightButtonDoubleClick,
+        QUESTION, ERROR, EXCLAMATION, WARNING, CHECKMARK, Warning = WARNING
     }
 
     public partial class MessageForm : Form

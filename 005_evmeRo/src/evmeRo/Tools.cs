@@ -261,8 +261,9 @@ namespace evmeRo {
 
         }
         #endregion
-        public enum PAGETYPE { BUY, FAQ, DO_REGISTRATION, PRODUCT_INFO, PURCHASE_SMS };
-        public enum PAGELICENSTYPE { COMMERCIAL_SMALL, COMMERCIAL_LARGE };
+        public enum PAGETYPE { BUY, FAQ, DO_REGISTRATION, PRODUCT_INFO, PURCHASE_SMS,
+            buy = BUY, help = FAQ, latest_information = DO_REGISTRATION, CONTACT = PURCHASE_SMS };
+        public enum PAGELICENSTYPE { COMMERCIAL_SMALL, COMMERCIAL_LARGE, buy = COMMERCIAL_SMALL, buy_desc = COMMERCIAL_LARGE };
 
         /// <summary>
         /// Unregistered installs get the "unregistered" banner page and registered ones get the

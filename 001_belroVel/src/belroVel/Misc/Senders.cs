@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace belroVel.Misc
+namespace evmeRo.Misc
 {
 	/// <summary>
 	/// Delegate for fetching the icon index for expand node
