@@ -33,7 +33,7 @@ namespace torraLia
 		public bool IsEnterpriseEdition { get { return false; } }
 		public string LicenseKey { get { return ""; } }
 		public string CompanyName { get { return ""; } }
-		public DateTime ExpireDate { get { return Tools.NULLDATE; } }
+		public DateTime ExpireDate { get { return DateTime.MaxValue; } }
 		public DateTime KeyDate { get { return aKeyDate; } set { aKeyDate = value; } }
 		public long MaxHosts { get { return UNREGISTERED_MAX_HOSTS; } }
 		public long MaxLocations { get { return UNREGISTERED_MAX_LOCATIONS; } }

@@ -86,16 +86,18 @@ namespace Salamander.Windows.Forms
 				lPanel.PanelStateChanged += delegate { stack(); };
 		}
 
-		/// <summary>Stacks from the first panel's current top, so an offset the form gave it stays.</summary>
+		/// <summary>Stacks in the panels' top-down order from the first one's current top, so an offset the form gave it stays.</summary>
 		private void stack()
 		{
-			int lTop = -1;
+			System.Collections.Generic.List<Control> lPanels = new System.Collections.Generic.List<Control>();
 			foreach (Control lControl in Controls)
+				if (lControl is CollapsiblePanel) lPanels.Add(lControl);
+			lPanels.Sort(delegate(Control a, Control b) { return a.Top.CompareTo(b.Top); });
+			int lTop = lPanels.Count > 0 ? lPanels[0].Top : 0;
+			foreach (Control lPanel in lPanels)
 			{
-				if (!(lControl is CollapsiblePanel)) continue;
-				if (lTop < 0) lTop = lControl.Top;
-				lControl.Top = lTop;
-				lTop += lControl.Height + Spacing;
+				lPanel.Top = lTop;
+				lTop += lPanel.Height + Spacing;
 			}
 		}
 
