@@ -295,7 +295,7 @@ DataGridTableStyle myStyle = new System.Windows.Forms.DataGridTableStyle();
 			aActiveCompanies.Clear();
 
 			foreach (System.Data.DataRow r in DS.Tables["companies"].Rows) {
-				long id = Convert.ToInt32(r["company_id"]);
+				int id = Convert.ToInt32(r["company_id"]);
 				String name = r["name"].ToString();
 				try {
 				  int deleted = Convert.ToInt32(r["deleted"]);
@@ -311,7 +311,9 @@ DataGridTableStyle myStyle = new System.Windows.Forms.DataGridTableStyle();
 				}
 			} //end foreach
 		
-		dd_Company.ValueMember = "company_id";
+		// The ids are listed as int, the type the panel selects and reads them with.
+		DS.Tables["companies"].Columns.Add("company_int_id", typeof(int), "company_id");
+		dd_Company.ValueMember = "company_int_id";
 		dd_Company.DisplayMember = "name";
 		dd_Company.DataSource = DS.Tables["companies"];
 
