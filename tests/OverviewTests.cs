@@ -1,0 +1,111 @@
+using System;
+using System.Data;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using TestCtrl;
+using TestCtrl.panels;
+using torraLia;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The overview panels on the sample data moved to today.</summary>
+	[Collection("database")]
+	public class OverviewTests
+	{
+		private readonly Form1 aMainForm;
+		private readonly preRegistrationsOverPanel aPre;
+		private readonly InRegistrationsOverPanel aIn;
+		private readonly OutRegistrationsOverPanel aOut;
+		private readonly allRegistrationsOverviewPanel aAll;
+
+		public OverviewTests()
+		{
+			new TestDatabase();
+			new DomainDataController().prepareDemoDatabase();
+			aMainForm = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
+			PanelTests.set(aMainForm, "badgePanel1", new badgePanel(aMainForm));
+			PanelTests.set(aMainForm, "preRegistrationsOverPanel1", aPre = new preRegistrationsOverPanel(aMainForm));
+			PanelTests.set(aMainForm, "inRegistrationsOverPanel1", aIn = new InRegistrationsOverPanel(aMainForm));
+			PanelTests.set(aMainForm, "outRegistrationsOverPanel1", aOut = new OutRegistrationsOverPanel(aMainForm));
+			PanelTests.set(aMainForm, "allRegistrationsOverPanel1", aAll = new allRegistrationsOverviewPanel(aMainForm));
+		}
+
+		private static DataTable rows(registrationOverviewPanel pPanel)
+		{
+			return PanelTests.get<DataSet>(pPanel, "GridDataSet").Tables["Registrations"];
+		}
+
+		private static void selectRow(registrationOverviewPanel pPanel, string pGuest)
+		{
+			DataTable lRows = rows(pPanel);
+			for (int i = 0; i < lRows.Rows.Count; i++)
+				if (lRows.Rows[i]["Guestname"].ToString() == pGuest)
+					pPanel.BindingContext[PanelTests.get<DataSet>(pPanel, "GridDataSet"), "Registrations"].Position = i;
+		}
+
+		[Fact]
+		public void TheDayPanelsListAndCountTheRegistrationsOfTheirDayAndLocation()
+		{
+			Assert.Equal(5, aPre.getNumberPreRegistrations());
+			Assert.Equal(6, aIn.getNumberInRegistrations());
+			Assert.Equal(4, aOut.getNumberOutRegistrations());
+			Assert.Equal("John Smith", rows(aPre).Rows[0]["Guestname"]);
+
+			aIn.filterDateTime.Value = DateTime.Today.AddDays(-1);
+			Assert.Equal(0, aIn.getNumberInRegistrations());
+			aIn.filterDateTime.Value = DateTime.Today;
+
+			CLocation lGate = new DomainDataController().newLocation();
+			lGate.Name = "Gate";
+			new DomainDataController().saveLocation(lGate);
+			Cache.aLocationDataset = null;
+			aIn.populateLocationDropDown();
+			aIn.locationDD.SelectedValue = lGate.Id.ToString();
+			Assert.Equal(0, aIn.getNumberInRegistrations());
+			aIn.locationDD.SelectedValue = "0";
+			Assert.Equal(6, aIn.getNumberInRegistrations());
+		}
+
+		[Fact]
+		public void SelectedPreRegistrationsAreMovedToAnotherDay()
+		{
+			selectRow(aPre, "John Smith");
+			BadgePool lPool = aPre.getSelectedBadges();
+			Assert.Single(lPool.aBadgePool);
+			using (moveRegistrationsForm lMove = new moveRegistrationsForm(lPool))
+			{
+				PanelTests.get<DateTimePicker>(lMove, "startDatePicker").Value = DateTime.Today.AddDays(2);
+				PanelTests.get<DateTimePicker>(lMove, "endDatePicker").Value = DateTime.Today.AddDays(2);
+				PanelTests.get<TextBox>(lMove, "startTime").Text = "10:00";
+				PanelTests.get<TextBox>(lMove, "endTime").Text = "12:00";
+				PanelTests.click(lMove, "moveOKButton_Click");
+			}
+			aPre.updateGrid();
+			Assert.Equal(4, aPre.getNumberPreRegistrations());
+			Assert.Equal(DateTime.Today.AddDays(2).AddHours(10), new DomainDataController().getBadge(1).BadgeStartDate);
+		}
+
+		[Fact]
+		public void APreRegistrationIsDeletedButACheckedInOneIsNot()
+		{
+			selectRow(aPre, "John Smith");
+			aPre.deleteCurrentRegistration();
+			Assert.Equal(4, aPre.getNumberPreRegistrations());
+			Assert.ThrowsAny<Exception>(() => new DomainDataController().getBadge(1));
+
+			Assert.Throws<BadgeIllegalStateException>(() => new DomainDataController().deleteBadge(new DomainDataController().getBadge(6)));
+		}
+
+		[Fact]
+		public void AllRegistrationsAreFilteredByPeriodAndGuest()
+		{
+			aAll.prepareList();
+			Assert.Equal(15, rows(aAll).Rows.Count);
+			PanelTests.get<TextBox>(aAll, "guestTB").Text = "John";
+			aAll.updateGrid();
+			Assert.Single(rows(aAll).Rows);
+			Assert.Equal("pre", rows(aAll).Rows[0]["BadgeState"]);
+		}
+	}
+}
