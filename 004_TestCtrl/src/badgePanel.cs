@@ -68,6 +68,7 @@ namespace TestCtrl
 			this.SuspendLayout();
 			this.modeLb = label("", 8, 8, 400);
 			this.modeLb.Font = new Font("Microsoft Sans Serif", 12F, FontStyle.Bold);
+			this.modeLb.Height = 24;
 			this.guestLb = label("Guest (first last)", 8, 44, 200);
 			this.li_allguests = new belraTro.AutoCompleteComboBox();
 			this.li_allguests.LimitToList = false;
@@ -435,7 +436,8 @@ namespace TestCtrl
 		}
 
 		/// <summary>
-		/// The guest in the fields: the chosen one, or a new guest made from the typed name.
+		/// The guest in the fields: the chosen one, a known guest of that name and company, or a new
+		/// guest made from the typed name.
 		/// </summary>
 		private CGuest guestFromFields()
 		{
@@ -447,6 +449,10 @@ namespace TestCtrl
 			if (lName == "")
 				throw new Exception(CTools.getTranslation("msg_guest_name_missing"));
 			DomainDataController lDDC = new DomainDataController();
+			if (aViewState.Guest == null || String.Compare(aViewState.Guest.Fullname(), lName, true) != 0)
+			{
+				try { aViewState.Guest = lDDC.getGuestOnName(lName, guestCompany.Text.Trim()); } catch (Exception) { aViewState.Guest = null; }
+			}
 			CGuest lGuest = aViewState.Guest != null && String.Compare(aViewState.Guest.Fullname(), lName, true) == 0 ? aViewState.Guest : lDDC.newGuest();
 			string[] lNames = CTools.SplitFullname(lName);
 			lGuest.Firstname = lNames[0];
@@ -504,8 +510,11 @@ namespace TestCtrl
 		/// </summary>
 		public CVisit checkIn()
 		{
-			if (aViewState.Badge == null && aViewState.Guest != null && aViewState.Guest.Fullname() == li_allguests.Text.Trim())
+			if (aViewState.Badge == null)
+			{
+				guestFromFields();
 				renderGuestAndUpdate();
+			}
 			CBadge lBadge = saveRegistration();
 			CVisit lVisit = new DomainDataController().checkInBadge(lBadge, ConfigurationController.clientConfig.UserId, false);
 			aViewState.Badge = new DomainDataController().getBadge(lBadge.Id);
@@ -598,7 +607,8 @@ namespace TestCtrl
 
 		private void li_allguests_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			if (!(li_allguests.SelectedItem is GuestNameAndID)) return;
+			// Only a guest the user picks is taken over; the list reloading its items is not.
+			if (!li_allguests.Focused || !(li_allguests.SelectedItem is GuestNameAndID)) return;
 			DomainDataController lDDC = new DomainDataController();
 			aViewState.Guest = lDDC.getGuest(((GuestNameAndID)li_allguests.SelectedItem).aId);
 			guestCompany.Text = aViewState.Guest.Company;
