@@ -1,0 +1,92 @@
+using System;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using TestCtrl;
+using TestCtrl.panels;
+using torraLia;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The badge panel's own registration methods, as its buttons run them.</summary>
+	[Collection("database")]
+	public class BadgePanelTests
+	{
+		private readonly badgePanel aPanel;
+
+		public BadgePanelTests()
+		{
+			new TestDatabase();
+			new DomainDataController().prepareDemoDatabase();
+			Form1 lMainForm = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
+			aPanel = new badgePanel(lMainForm);
+			PanelTests.set(lMainForm, "badgePanel1", aPanel);
+		}
+
+		private void typeGuest(string pName, string pCompany)
+		{
+			aPanel.li_allguests.Text = pName;
+			aPanel.guestCompany.Text = pCompany;
+		}
+
+		[Fact]
+		public void ANewGuestIsPreRegisteredCheckedInAndCheckedOut()
+		{
+			aPanel.resetAndShowPrePanel();
+			typeGuest("Walter Tester", "Test Ltd");
+			PanelTests.get<TextBox>(aPanel, "startTime").Text = "00:00";
+			CBadge lPre = aPanel.saveRegistration();
+			DomainDataController lDDC = new DomainDataController();
+			Assert.Equal(CBadge.BadgeStatus.PreReg, lDDC.getBadge(lPre.Id).State);
+			Assert.Equal("Walter Tester", lDDC.getGuest(lPre.ParticipantId).Fullname());
+
+			aPanel.resetAndShowInPanel();
+			typeGuest("Walter Tester", "Test Ltd");
+			CVisit lVisit = aPanel.checkIn();
+			Assert.Equal(lPre.Id, lVisit.BadgeId);
+			Assert.Equal(CBadge.BadgeStatus.InReg, lDDC.getBadge(lPre.Id).State);
+
+			aPanel.resetAndShowOutPanel();
+			foreach (GuestNameAndID lGuest in aPanel.li_OutRegGuestNames.Items)
+				if (lGuest.aId == lPre.ParticipantId) aPanel.li_OutRegGuestNames.SelectedItem = lGuest;
+			aPanel.checkOut();
+			Assert.Equal(CBadge.BadgeStatus.OutReg, lDDC.getBadge(lPre.Id).State);
+		}
+
+		[Fact]
+		public void AWalkInIsCheckedInWithABadgeOfItsOwn()
+		{
+			aPanel.resetAndShowInPanel();
+			typeGuest("Vera Walkin", "Street Ltd");
+			CVisit lVisit = aPanel.checkIn();
+			Assert.Equal(CBadge.BadgeStatus.InReg, new DomainDataController().getBadge(lVisit.BadgeId).State);
+		}
+
+		[Fact]
+		public void TheFormRefusesAnEmptyNameAnEndBeforeTheStartAndASecondCheckIn()
+		{
+			aPanel.resetAndShowPrePanel();
+			typeGuest("", "Test Ltd");
+			Assert.ThrowsAny<Exception>(() => aPanel.saveRegistration());
+
+			typeGuest("Otto Early", "Test Ltd");
+			PanelTests.get<TextBox>(aPanel, "startTime").Text = "15:00";
+			PanelTests.get<TextBox>(aPanel, "endTime").Text = "14:00";
+			Assert.ThrowsAny<Exception>(() => aPanel.saveRegistration());
+
+			aPanel.updateBadgePanelForVisit(new DomainDataController().getVisit(new DomainDataController().getBadge(6).CurrentVisitId));
+			Assert.Equal(RegistrationViewState.FormModes.InReg, aPanel.getViewState().aFormMode);
+			Assert.Throws<BadgeIsAlreadyInregistrated>(() => aPanel.checkIn());
+		}
+
+		[Fact]
+		public void APreRegistrationFromTheOverviewLoadsIntoTheForm()
+		{
+			aPanel.updatePanelToPreRegistratedBadge(1, DateTime.Today);
+			Assert.Equal("John Smith", aPanel.li_allguests.Text);
+			Assert.Equal("Acme Ltd", aPanel.guestCompany.Text);
+			Assert.Equal(1L, aPanel.hostnamedd.SelectedValue);
+			Assert.Equal(1L, aPanel.getViewState().Badge.Id);
+		}
+	}
+}
