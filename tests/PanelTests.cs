@@ -62,7 +62,7 @@ namespace Tests
 			get<TextBox>(lPanel, "firstname").Text = "Hugo";
 			get<TextBox>(lPanel, "lastname").Text = "Host";
 			get<TextBox>(lPanel, "initials").Text = "HUH";
-			get<ComboBox>(lPanel, "dd_Company").SelectedValue = 1;
+			get<Joaqs.UI.XpComboBox>(lPanel, "dd_Company").SelectedValue = 1;
 			click(lPanel, "saveButton_Click");
 
 			Assert.True(listed(aDDC.getAllHostsDataSet(), "initial", "HUH"));

@@ -48,5 +48,24 @@ namespace Tests
 			Assert.Equal(316, lSecond.Top);
 			Assert.Equal(2, lChanges);
 		}
+	
+		[Fact]
+		public void AComboBoxSelectsAValueGivenInAnotherType()
+		{
+			System.Data.DataTable lItems = new System.Data.DataTable();
+			lItems.Columns.Add("id", typeof(long));
+			lItems.Columns.Add("name");
+			lItems.Rows.Add(1L, "a");
+			lItems.Rows.Add(2L, "b");
+			XpComboBox lBox = new XpComboBox();
+			new Form().Controls.Add(lBox);
+			lBox.DataSource = lItems.DefaultView;
+			lBox.DisplayMember = "name";
+			lBox.ValueMember = "id";
+			lBox.SelectedValue = "2";
+			Assert.Equal(1, lBox.SelectedIndex);
+			lBox.SelectedValue = 1;
+			Assert.Equal(0, lBox.SelectedIndex);
+		}
 	}
 }

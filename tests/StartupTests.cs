@@ -94,5 +94,49 @@ namespace Tests
 			Assert.Equal(3, ConfigurationController.clientConfig.UserId);
 			Assert.Contains("<aUserId>3</aUserId>", File.ReadAllText(Path.Combine(aDir, "png_config.xml")));
 		}
+	
+		[Fact]
+		public void SettingsSavedInTheSettingsDialogAreReadBackAfterARestart()
+		{
+			createDatabase();
+			ConfigurationController.readConfiguration(ConfigurationController.ConfigType.Client);
+			ConfigurationController.clientConfig.UsingTalleRelBooking = true;
+			Form1 lMainForm = (Form1)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Form1));
+			using (configForm lSettings = new configForm(lMainForm))
+			{
+				PanelTests.get<TextBox>(lSettings, "updateFrequence").Text = "25";
+				PanelTests.get<TextBox>(lSettings, "SMTPServerFld").Text = "mail.example";
+				PanelTests.get<TextBox>(lSettings, "emailSubject").Text = "Guest for you";
+				PanelTests.get<CheckBox>(lSettings, "capitalizeNameCB").Checked = true;
+				PanelTests.click(lSettings, "saveButton_Click");
+			}
+
+			ConfigurationController.clientConfig = new ClientConfig();
+			ConfigurationController.readConfiguration(ConfigurationController.ConfigType.Client);
+			Assert.Equal(25, ConfigurationController.clientConfig.DataUpdateFrequency);
+			Assert.True(ConfigurationController.clientConfig.AutoCapitalizeName);
+			Assert.True(ConfigurationController.clientConfig.UsingTalleRelBooking);
+			Assert.Equal(1, ConfigurationController.clientConfig.ReceptionLocationId);
+			SystemConfig lSystem = new SystemConfig();
+			Assert.Equal("mail.example", lSystem.EMailServer);
+			Assert.StartsWith("[subject]Guest for you[/subject]", lSystem.HostNotificationEmailTemplate);
+			using (configForm lSettings = new configForm(lMainForm))
+				Assert.Equal("25", PanelTests.get<TextBox>(lSettings, "updateFrequence").Text);
+		}
+
+		[Fact]
+		public void ALicenceKeyTypedInTheSettingsIsRefused()
+		{
+			createDatabase();
+			ConfigurationController.readConfiguration(ConfigurationController.ConfigType.Client);
+			Form1 lMainForm = (Form1)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Form1));
+			using (configForm lSettings = new configForm(lMainForm))
+			{
+				PanelTests.get<TextBox>(lSettings, "licenseKey").Text = "AAAA-BBBB-CCCC";
+				PanelTests.click(lSettings, "saveButton_Click");
+				Assert.Equal(CTools.getTranslation("msg_license_notvalid_input"), PanelTests.get<Label>(lSettings, "licenseErrorLB").Text);
+			}
+			Assert.True(ConfigurationController.license.IsUnregistered);
+		}
 	}
 }

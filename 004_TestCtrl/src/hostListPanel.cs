@@ -311,9 +311,7 @@ DataGridTableStyle myStyle = new System.Windows.Forms.DataGridTableStyle();
 				}
 			} //end foreach
 		
-		// The ids are listed as int, the type the panel selects and reads them with.
-		DS.Tables["companies"].Columns.Add("company_int_id", typeof(int), "company_id");
-		dd_Company.ValueMember = "company_int_id";
+		dd_Company.ValueMember = "company_id";
 		dd_Company.DisplayMember = "name";
 		dd_Company.DataSource = DS.Tables["companies"];
 

@@ -1,5 +1,7 @@
 // Stand-in for the outside "Joaqs.UI" XP-look control kit, which no registry serves.
 // Each control is its stock WinForms base; only the members the program calls are added.
+using System;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace Joaqs.UI
@@ -39,5 +41,33 @@ namespace Joaqs.UI
 	public class XpButton : Button { }
 	public class XpCheckBox : CheckBox { }
 	public class XpDateTimePicker : DateTimePicker { }
-	public class XpComboBox : ComboBox { }
+	/// <summary>
+	/// A combo box whose SelectedValue, like the stock control's on .NET with a data view source,
+	/// takes a value of another type than the list's: "1" or 1 selects the item whose value is 1L.
+	/// </summary>
+	public class XpComboBox : ComboBox
+	{
+		public new object SelectedValue
+		{
+			get { return base.SelectedValue; }
+			set { base.SelectedValue = valueOfListType(value); }
+		}
+
+		private object valueOfListType(object pValue)
+		{
+			if (pValue == null || Items.Count == 0 || string.IsNullOrEmpty(ValueMember) || !(pValue is IConvertible))
+				return pValue;
+			object lItemValue = FilterItemOnProperty(Items[0], ValueMember);
+			if (lItemValue == null || lItemValue.GetType() == pValue.GetType())
+				return pValue;
+			try
+			{
+				return Convert.ChangeType(pValue, lItemValue.GetType(), CultureInfo.InvariantCulture);
+			}
+			catch (Exception)
+			{
+				return pValue;
+			}
+		}
+	}
 }
