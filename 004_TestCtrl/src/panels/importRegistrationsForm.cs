@@ -1067,7 +1067,7 @@ namespace TestCtrl.panels
 				DateTime startTime = new DateTime(this.startDatePicker.Value.Year,this.startDatePicker.Value.Month,this.startDatePicker.Value.Day,tid.Hour,tid.Minute,0);
 				DateTime endTime = new DateTime(this.endDatePicker.Value.Year, this.endDatePicker.Value.Month, this.endDatePicker.Value.Day, tid2.Hour, tid2.Minute, 0);
 
-				if (startTime > endTime)
+				if (startTime >= endTime)
 				{
 					// error
 					throw new System.Exception(TestCtrl.CTools.getTranslation("msg_startdate_must_be_before_enddate"));				
