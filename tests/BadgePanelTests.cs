@@ -88,5 +88,22 @@ namespace Tests
 			Assert.Equal(1L, aPanel.hostnamedd.SelectedValue);
 			Assert.Equal(1L, aPanel.getViewState().Badge.Id);
 		}
+	
+		[Fact]
+		public void AReservationOfTheHostIsLinkedToTheRegistration()
+		{
+			DatabaseController lDB = new DatabaseController();
+			lDB.executeNoneQuery("INSERT INTO reservation (reservation_id, name, owner_user_id, start_time, end_time) VALUES (7, 'Board meeting', 1, @p0, @p1)",
+				DateTime.Today.AddHours(10).ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Today.AddHours(12).ToString("yyyy-MM-dd HH:mm:ss"));
+			ConfigurationController.clientConfig.aUsingTalleRelBooking = true;
+			aPanel.resetAndShowPrePanel();
+			aPanel.hostnamedd.SelectedValue = 1L;
+			using (ReservationForm lReservations = new ReservationForm(aPanel))
+				PanelTests.click(lReservations, "choosereservationBT_Click");
+			Assert.Equal(7, aPanel.ReservationId);
+			typeGuest("Rita Meeting", "Board Ltd");
+			CBadge lBadge = aPanel.saveRegistration();
+			Assert.True(new DomainDataController().getBadge(lBadge.Id).RelatedToReservation);
+		}
 	}
 }

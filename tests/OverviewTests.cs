@@ -107,5 +107,19 @@ namespace Tests
 			Assert.Single(rows(aAll).Rows);
 			Assert.Equal("pre", rows(aAll).Rows[0]["BadgeState"]);
 		}
+	
+		[Fact]
+		public void AGuestOnTheWatchListIsReportedRightAfterCheckIn()
+		{
+			DomainDataController lDDC = new DomainDataController();
+			CGuest lGuest = lDDC.getGuest(1);
+			lGuest.NotificationAlert = "Call security";
+			lDDC.saveGuest(lGuest);
+			lDDC.checkInBadge(lDDC.getBadge(1));
+			System.Threading.Thread.Sleep(1100);
+			DataTable lAlerts = lDDC.getInRegistrationsWithAlertOnLocation(1, 60).Tables[0];
+			Assert.Single(lAlerts.Rows);
+			Assert.Equal("Call security", lAlerts.Rows[0]["participant_notification_alert"]);
+		}
 	}
 }
