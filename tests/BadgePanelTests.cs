@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
 using TestCtrl;
 using TestCtrl.panels;
@@ -18,9 +17,7 @@ namespace Tests
 		{
 			new TestDatabase();
 			new DomainDataController().prepareDemoDatabase();
-			Form1 lMainForm = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
-			aPanel = new badgePanel(lMainForm);
-			PanelTests.set(lMainForm, "badgePanel1", aPanel);
+			aPanel = PanelTests.get<badgePanel>(PanelTests.mainFormWithPanels(), "badgePanel1");
 		}
 
 		private void typeGuest(string pName, string pCompany)

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Runtime.Serialization;
 using System.Windows.Forms;
 using TestCtrl;
 using TestCtrl.panels;
@@ -23,12 +22,11 @@ namespace Tests
 		{
 			new TestDatabase();
 			new DomainDataController().prepareDemoDatabase();
-			aMainForm = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
-			PanelTests.set(aMainForm, "badgePanel1", new badgePanel(aMainForm));
-			PanelTests.set(aMainForm, "preRegistrationsOverPanel1", aPre = new preRegistrationsOverPanel(aMainForm));
-			PanelTests.set(aMainForm, "inRegistrationsOverPanel1", aIn = new InRegistrationsOverPanel(aMainForm));
-			PanelTests.set(aMainForm, "outRegistrationsOverPanel1", aOut = new OutRegistrationsOverPanel(aMainForm));
-			PanelTests.set(aMainForm, "allRegistrationsOverPanel1", aAll = new allRegistrationsOverviewPanel(aMainForm));
+			aMainForm = PanelTests.mainFormWithPanels();
+			aPre = PanelTests.get<preRegistrationsOverPanel>(aMainForm, "preRegistrationsOverPanel1");
+			aIn = PanelTests.get<InRegistrationsOverPanel>(aMainForm, "inRegistrationsOverPanel1");
+			aOut = PanelTests.get<OutRegistrationsOverPanel>(aMainForm, "outRegistrationsOverPanel1");
+			aAll = PanelTests.get<allRegistrationsOverviewPanel>(aMainForm, "allRegistrationsOverPanel1");
 		}
 
 		private static DataTable rows(registrationOverviewPanel pPanel)

@@ -23,12 +23,19 @@ namespace Tests
 		public PanelTests()
 		{
 			new TestDatabase();
-			aMainForm = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
-			set(aMainForm, "badgePanel1", new badgePanel(aMainForm));
-			set(aMainForm, "preRegistrationsOverPanel1", new preRegistrationsOverPanel(aMainForm));
-			set(aMainForm, "inRegistrationsOverPanel1", new InRegistrationsOverPanel(aMainForm));
-			set(aMainForm, "outRegistrationsOverPanel1", new OutRegistrationsOverPanel(aMainForm));
-			set(aMainForm, "allRegistrationsOverPanel1", new allRegistrationsOverviewPanel(aMainForm));
+			aMainForm = mainFormWithPanels();
+		}
+
+		/// <summary>A main window holding the badge panel and the overview panels, as its constructor leaves them.</summary>
+		internal static Form1 mainFormWithPanels()
+		{
+			Form1 lMainForm = (Form1)FormatterServices.GetUninitializedObject(typeof(Form1));
+			set(lMainForm, "badgePanel1", new badgePanel(lMainForm));
+			set(lMainForm, "preRegistrationsOverPanel1", new preRegistrationsOverPanel(lMainForm));
+			set(lMainForm, "inRegistrationsOverPanel1", new InRegistrationsOverPanel(lMainForm));
+			set(lMainForm, "outRegistrationsOverPanel1", new OutRegistrationsOverPanel(lMainForm));
+			set(lMainForm, "allRegistrationsOverPanel1", new allRegistrationsOverviewPanel(lMainForm));
+			return lMainForm;
 		}
 
 		internal static void set(object pTarget, string pField, object pValue)
