@@ -58,5 +58,14 @@ namespace Tests
 			Assert.Equal("a,b", SQLForm.GetWriteableValue("a,b", ";"));
 			Assert.Equal("", SQLForm.GetWriteableValue(DBNull.Value, ";"));
 		}
+	
+		[Fact]
+		public void AConnectionStringTokenRunsToTheNextSemicolon()
+		{
+			System.Reflection.MethodInfo lExtract = typeof(SQLForm).GetMethod("extractToken", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+			Assert.Equal("db1", lExtract.Invoke(null, new object[] { "server=db1;database=visitors;", "server=" }));
+			Assert.Equal("visitors", lExtract.Invoke(null, new object[] { "server=db1;database=visitors;", "database=" }));
+			Assert.ThrowsAny<Exception>(() => lExtract.Invoke(null, new object[] { "server=db1;database=visitors", "uid=" }));
+		}
 	}
 }
