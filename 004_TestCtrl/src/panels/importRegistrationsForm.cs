@@ -875,8 +875,6 @@ namespace TestCtrl.panels
             DateTime endDate = pEndDateTime;
 
             // Checked before saveGuest, so a line with a bad period stores nothing.
-            // moveOKButton_Click rejects only start > end, so an equal start and end reach this
-            // check and every line fails with this untranslated key.
             if (endDate <= startDate)
             {
                 throw new Exception("msg_arrival_less_than_departure");
