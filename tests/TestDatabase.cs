@@ -6,7 +6,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// A new temporary SQLite database, made by the program's update script, for each test class that uses it.
+	/// A new temporary SQLite database, made by the program's update script, for each test that uses it.
 	/// The tests share the process-wide configuration and connection, so they run one at a time.
 	/// </summary>
 	public class TestDatabase
@@ -17,10 +17,9 @@ namespace Tests
 		{
 			aFile = Path.Combine(Path.GetTempPath(), "png_test_" + Guid.NewGuid().ToString("N") + ".db");
 			Use();
-			DatabaseController lDB = new DatabaseController();
-			string lScript = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "script", "update_script_sqlite.sql"));
-			foreach (string lStatement in lScript.Split(';'))
-				lDB.executeNoneQuery(lStatement);
+			// The program's own update, which reads script/ in the working folder.
+			Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+			Assert.Equal("", TestCtrl.CTools.CheckAndUpdateDatabase(null));
 		}
 
 		/// <summary>Points the program's configuration at this database.</summary>
