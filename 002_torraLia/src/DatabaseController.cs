@@ -113,9 +113,7 @@ namespace torraLia
 				{
 					lock (aLock)
 					{
-						SQLiteCommand lCmd = new SQLiteCommand(prepare(pSql), ConnectionContainer.aSQLiteConnection);
-						bind(lCmd.Parameters, lCmd.CreateParameter, pValues);
-						new SQLiteDataAdapter(lCmd).Fill(rDS);
+						new SQLiteDataAdapter(sqliteCommand(pSql, pValues)).Fill(rDS);
 					}
 				}
 				else
@@ -144,9 +142,7 @@ namespace torraLia
 				{
 					lock (aLock)
 					{
-						SQLiteCommand lCmd = new SQLiteCommand(prepare(pSql), ConnectionContainer.aSQLiteConnection);
-						bind(lCmd.Parameters, lCmd.CreateParameter, pValues);
-						lCmd.ExecuteNonQuery();
+						sqliteCommand(pSql, pValues).ExecuteNonQuery();
 					}
 				}
 				else
@@ -173,6 +169,13 @@ namespace torraLia
 			{
 				throw new DatabaseException(ex.Message);
 			}
+		}
+
+		private SQLiteCommand sqliteCommand(string pSql, object[] pValues)
+		{
+			SQLiteCommand lCmd = new SQLiteCommand(prepare(pSql), ConnectionContainer.aSQLiteConnection);
+			bind(lCmd.Parameters, lCmd.CreateParameter, pValues);
+			return lCmd;
 		}
 
 		private OleDbCommand oleCommand(string pSql, object[] pValues)
