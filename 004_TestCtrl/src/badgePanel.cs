@@ -340,9 +340,15 @@ namespace TestCtrl
 			CGuest lGuest = aViewState.Guest;
 			if (lGuest == null) return;
 			li_allguests.Text = lGuest.Fullname();
-			guestCompany.Text = lGuest.Company;
-			guestEmail.Text = lGuest.Email;
-			guestMobile.Text = lGuest.MobilePhone;
+			renderContact(lGuest);
+		}
+
+		/// <summary>Shows a guest's company, e-mail and mobile phone.</summary>
+		private void renderContact(CGuest pGuest)
+		{
+			guestCompany.Text = pGuest.Company;
+			guestEmail.Text = pGuest.Email;
+			guestMobile.Text = pGuest.MobilePhone;
 		}
 
 		/// <summary>
@@ -611,9 +617,7 @@ namespace TestCtrl
 			if (!li_allguests.Focused || !(li_allguests.SelectedItem is GuestNameAndID)) return;
 			DomainDataController lDDC = new DomainDataController();
 			aViewState.Guest = lDDC.getGuest(((GuestNameAndID)li_allguests.SelectedItem).aId);
-			guestCompany.Text = aViewState.Guest.Company;
-			guestEmail.Text = aViewState.Guest.Email;
-			guestMobile.Text = aViewState.Guest.MobilePhone;
+			renderContact(aViewState.Guest);
 			if (aViewState.aFormMode != RegistrationViewState.FormModes.InReg) return;
 			// A guest who is already checked in is shown for check-out instead.
 			try
@@ -632,10 +636,7 @@ namespace TestCtrl
 		private void li_OutRegGuestNames_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			if (!(li_OutRegGuestNames.SelectedItem is GuestNameAndID)) return;
-			CGuest lGuest = new DomainDataController().getGuest(((GuestNameAndID)li_OutRegGuestNames.SelectedItem).aId);
-			guestCompany.Text = lGuest.Company;
-			guestEmail.Text = lGuest.Email;
-			guestMobile.Text = lGuest.MobilePhone;
+			renderContact(new DomainDataController().getGuest(((GuestNameAndID)li_OutRegGuestNames.SelectedItem).aId));
 		}
 
 		private void hostnamedd_SelectedIndexChanged(object sender, EventArgs e)
