@@ -106,13 +106,6 @@ namespace Tests
 			Assert.DoesNotContain(aDDC.getAllGuestsDataSet().Tables[0].Select(), r => r["participant_id"].ToString() == lGuest.Id.ToString());
 		}
 
-		private static bool listed(DataSet pDS, string pIdColumn, long pId)
-		{
-			foreach (DataRow lRow in pDS.Tables[0].Rows)
-				if (Convert.ToInt64(lRow[pIdColumn]) == pId) return true;
-			return false;
-		}
-
 		[Fact]
 		public void LocationsResourcesCardTypesCategoriesAndCompaniesAreCreatedSavedAndDeleted()
 		{
@@ -121,29 +114,29 @@ namespace Tests
 			aDDC.saveLocation(lLocation);
 			Assert.Equal("Gate 2", aDDC.getLocation(lLocation.Id).Name);
 			aDDC.deleteLocation(lLocation);
-			Assert.False(listed(aDDC.getAllLocations(), "location_id", lLocation.Id));
+			Assert.False(PanelTests.listed(aDDC.getAllLocations(), "location_id", lLocation.Id.ToString()));
 
 			CResource lResource = aDDC.newResource();
 			lResource.Name = "Helmet";
 			aDDC.saveResource(lResource);
 			Assert.Equal("Helmet", aDDC.getResource(lResource.Id).Name);
 			aDDC.deleteResource(lResource);
-			Assert.False(listed(aDDC.getAllResourcesDataSet(), "item_id", lResource.Id));
+			Assert.False(PanelTests.listed(aDDC.getAllResourcesDataSet(), "item_id", lResource.Id.ToString()));
 
 			CCardType lCardType = aDDC.newCardType();
 			lCardType.Name = "Day pass";
 			aDDC.saveCardType(lCardType);
-			Assert.True(listed(aDDC.getAllCardTypesDataSet(), "cardtype_id", lCardType.Id));
+			Assert.True(PanelTests.listed(aDDC.getAllCardTypesDataSet(), "cardtype_id", lCardType.Id.ToString()));
 			Assert.Equal("Day pass", aDDC.getCardType(lCardType.Id).Name);
 			aDDC.deleteCardType(lCardType);
-			Assert.False(listed(aDDC.getAllCardTypesDataSet(), "cardtype_id", lCardType.Id));
+			Assert.False(PanelTests.listed(aDDC.getAllCardTypesDataSet(), "cardtype_id", lCardType.Id.ToString()));
 
 			CGuestCategory lCategory = aDDC.newGuestCategory();
 			lCategory.Name = "Auditor";
 			aDDC.saveGuestCategory(lCategory);
 			Assert.Equal("Auditor", aDDC.getGuestCategory(lCategory.Id).Name);
 			aDDC.deleteGuestCategory(lCategory);
-			Assert.False(listed(aDDC.getAllGuestCategoriesDataSet(), "guestcategory_id", lCategory.Id));
+			Assert.False(PanelTests.listed(aDDC.getAllGuestCategoriesDataSet(), "guestcategory_id", lCategory.Id.ToString()));
 
 			CCompany lCompany = aDDC.createCompany();
 			lCompany.Name = "Branch";
@@ -151,7 +144,7 @@ namespace Tests
 			Assert.Equal("Branch", aDDC.getCompany((int)lCompany.Id).Name);
 			lCompany.Deleted = true;
 			aDDC.saveCompany(lCompany);
-			Assert.False(listed(aDDC.getAllActiveCompanies(), "company_id", lCompany.Id));
+			Assert.False(PanelTests.listed(aDDC.getAllActiveCompanies(), "company_id", lCompany.Id.ToString()));
 		}
 
 		[Fact]

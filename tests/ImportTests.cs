@@ -20,8 +20,8 @@ namespace Tests
 		/// <summary>Presses OK; the message box the dialog shows at the end is closed once it is up.</summary>
 		private static void importWith(importRegistrationsForm pForm, string pStart, string pEnd)
 		{
-			pForm.Controls.Find("startDatePicker", true)[0].GetType().GetProperty("Value").SetValue(pForm.Controls.Find("startDatePicker", true)[0], DateTime.Today.AddDays(1));
-			pForm.Controls.Find("endDatePicker", true)[0].GetType().GetProperty("Value").SetValue(pForm.Controls.Find("endDatePicker", true)[0], DateTime.Today.AddDays(1));
+			PanelTests.get<DateTimePicker>(pForm, "startDatePicker").Value = DateTime.Today.AddDays(1);
+			PanelTests.get<DateTimePicker>(pForm, "endDatePicker").Value = DateTime.Today.AddDays(1);
 			PanelTests.get<TextBox>(pForm, "startTime").Text = pStart;
 			PanelTests.get<TextBox>(pForm, "endTime").Text = pEnd;
 			Timer lCloser = new Timer();

@@ -53,7 +53,7 @@ namespace Tests
 			pTarget.GetType().GetMethod(pHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pTarget, new object[] { null, EventArgs.Empty });
 		}
 
-		private static bool listed(DataSet pDS, string pColumn, string pValue)
+		internal static bool listed(DataSet pDS, string pColumn, string pValue)
 		{
 			foreach (DataRow lRow in pDS.Tables[0].Rows)
 				if (lRow[pColumn].ToString() == pValue) return true;
