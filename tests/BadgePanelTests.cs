@@ -48,6 +48,8 @@ namespace Tests
 				if (lGuest.aId == lPre.ParticipantId) aPanel.li_OutRegGuestNames.SelectedItem = lGuest;
 			aPanel.checkOut();
 			Assert.Equal(CBadge.BadgeStatus.OutReg, lDDC.getBadge(lPre.Id).State);
+			aPanel.updateBadgePanelForVisit(lDDC.getVisit(lVisit.VisitId));
+			Assert.Equal(RegistrationViewState.FormModes.OutReg, aPanel.getViewState().aFormMode);
 		}
 
 		[Fact]
@@ -64,12 +66,12 @@ namespace Tests
 		{
 			aPanel.resetAndShowPrePanel();
 			typeGuest("", "Test Ltd");
-			Assert.ThrowsAny<Exception>(() => aPanel.saveRegistration());
+			Assert.Equal(CTools.getTranslation("msg_guest_name_missing"), Assert.Throws<Exception>(() => aPanel.saveRegistration()).Message);
 
 			typeGuest("Otto Early", "Test Ltd");
 			PanelTests.get<TextBox>(aPanel, "startTime").Text = "15:00";
 			PanelTests.get<TextBox>(aPanel, "endTime").Text = "14:00";
-			Assert.ThrowsAny<Exception>(() => aPanel.saveRegistration());
+			Assert.Equal(CTools.getTranslation("msg_startdate_must_be_before_enddate"), Assert.Throws<Exception>(() => aPanel.saveRegistration()).Message);
 
 			aPanel.updateBadgePanelForVisit(new DomainDataController().getVisit(new DomainDataController().getBadge(6).CurrentVisitId));
 			Assert.Equal(RegistrationViewState.FormModes.InReg, aPanel.getViewState().aFormMode);

@@ -90,7 +90,7 @@ namespace Tests
 			selectRow(aPre, "John Smith");
 			aPre.deleteCurrentRegistration();
 			Assert.Equal(4, aPre.getNumberPreRegistrations());
-			Assert.ThrowsAny<Exception>(() => new DomainDataController().getBadge(1));
+			Assert.False(PanelTests.listed(new DatabaseController().getDataSet("SELECT id FROM badge"), "id", "1"));
 
 			Assert.Throws<BadgeIllegalStateException>(() => new DomainDataController().deleteBadge(new DomainDataController().getBadge(6)));
 		}

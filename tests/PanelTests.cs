@@ -76,6 +76,8 @@ namespace Tests
 			DataSet lGrid = get<DataSet>(lPanel, "GridDataSet");
 			Assert.Equal("Our company", lGrid.Tables["Hosts"].Select("initial = 'HUH'")[0]["company_name"]);
 			Assert.Equal(1, aDDC.getHost(lPanel.Host.Id).CompanyId);
+			aDDC.deleteHost(aDDC.getHost(lPanel.Host.Id));
+			Assert.Null(aDDC.getHost(lPanel.Host.Id));
 		}
 
 		[Fact]
@@ -89,6 +91,8 @@ namespace Tests
 			get<TextBox>(lPanel, "company").Text = "Test Ltd";
 			click(lPanel, "saveButton_Click");
 			Assert.True(listed(aDDC.getAllGuestsDataSet(), "lastname", "Guest"));
+			aDDC.deleteGuest(lPanel.Guest);
+			Assert.False(listed(aDDC.getAllGuestsDataSet(), "lastname", "Guest"));
 		}
 
 		[Fact]

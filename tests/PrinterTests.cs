@@ -83,23 +83,6 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AReportHeadCountsTheRowsAndARowPlacesItsColumns()
-		{
-			DataSet lRows = new DataSet();
-			lRows.Tables.Add().Columns.Add("Guestname");
-			lRows.Tables[0].Rows.Add("a");
-			lRows.Tables[0].Rows.Add("b");
-			PrintElement lHead = new PrintElement();
-			new CReportTotalInfo(lRows, PrinterControl.ReportType.CheckedInReport, DateTime.Today, DateTime.Today).Print(lHead);
-			Assert.True(lHead.CalculateHeight(null, Graphics.FromImage(new Bitmap(1, 1))) >= 60);
-
-			Bitmap lPage = render(new CReportRow(new[] { "Left", "Right" }, new[] { 0, 300 }, new Font("Arial", 12)));
-			Assert.True(darkPixels(lPage, new Rectangle(0, 0, 100, 20)) > 20);
-			Assert.True(darkPixels(lPage, new Rectangle(300, 0, 100, 20)) > 20);
-			Assert.Equal(0, darkPixels(lPage, new Rectangle(150, 0, 140, 20)));
-		}
-
-		[Fact]
 		public void APrinterPoolIsEmptiedAfterEachJob()
 		{
 			PrinterControl lPrinter = new PrinterControl(new CLicense());

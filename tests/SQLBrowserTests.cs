@@ -65,7 +65,7 @@ namespace Tests
 			System.Reflection.MethodInfo lExtract = typeof(SQLForm).GetMethod("extractToken", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
 			Assert.Equal("db1", lExtract.Invoke(null, new object[] { "server=db1;database=visitors;", "server=" }));
 			Assert.Equal("visitors", lExtract.Invoke(null, new object[] { "server=db1;database=visitors;", "database=" }));
-			Assert.ThrowsAny<Exception>(() => lExtract.Invoke(null, new object[] { "server=db1;database=visitors", "uid=" }));
+			Assert.IsType<ArgumentOutOfRangeException>(Assert.Throws<System.Reflection.TargetInvocationException>(() => lExtract.Invoke(null, new object[] { "server=db1;database=visitors", "uid=" })).InnerException);
 		}
 	}
 }

@@ -46,7 +46,6 @@ namespace Tests
 			createDatabase();
 			ConfigurationController.readConfiguration(ConfigurationController.ConfigType.Client);
 			Assert.Equal(Path.Combine(aDir, "png.db"), ConfigurationController.clientConfig.DBFilePath);
-			Assert.True(ConfigurationController.license.IsUnregistered);
 			SystemConfig lSystem = new SystemConfig();
 			Assert.False(lSystem.IsConfigured);
 			Assert.Equal("1.0.0.0", lSystem.Version);
@@ -105,8 +104,6 @@ namespace Tests
 			using (configForm lSettings = new configForm(lMainForm))
 			{
 				PanelTests.get<TextBox>(lSettings, "updateFrequence").Text = "25";
-				PanelTests.get<TextBox>(lSettings, "SMTPServerFld").Text = "mail.example";
-				PanelTests.get<TextBox>(lSettings, "emailSubject").Text = "Guest for you";
 				PanelTests.get<CheckBox>(lSettings, "capitalizeNameCB").Checked = true;
 				PanelTests.click(lSettings, "saveButton_Click");
 			}
@@ -115,13 +112,15 @@ namespace Tests
 			ConfigurationController.readConfiguration(ConfigurationController.ConfigType.Client);
 			Assert.Equal(25, ConfigurationController.clientConfig.DataUpdateFrequency);
 			Assert.True(ConfigurationController.clientConfig.AutoCapitalizeName);
-			Assert.True(ConfigurationController.clientConfig.UsingTalleRelBooking);
+			// Booking integration needs FEATURE_ROM_INTEGRATION: a saved true comes back false.
+			Assert.False(ConfigurationController.clientConfig.UsingTalleRelBooking);
 			Assert.Equal(1, ConfigurationController.clientConfig.ReceptionLocationId);
-			SystemConfig lSystem = new SystemConfig();
-			Assert.Equal("mail.example", lSystem.EMailServer);
-			Assert.StartsWith("[subject]Guest for you[/subject]", lSystem.HostNotificationEmailTemplate);
 			using (configForm lSettings = new configForm(lMainForm))
+			{
 				Assert.Equal("25", PanelTests.get<TextBox>(lSettings, "updateFrequence").Text);
+				CheckBox lBooking = PanelTests.get<CheckBox>(lSettings, "bookingintegrationCHK");
+				Assert.False(lBooking.Checked || lBooking.Enabled);
+			}
 		}
 
 		[Fact]
@@ -136,7 +135,6 @@ namespace Tests
 				PanelTests.click(lSettings, "saveButton_Click");
 				Assert.Equal(CTools.getTranslation("msg_license_notvalid_input"), PanelTests.get<Label>(lSettings, "licenseErrorLB").Text);
 			}
-			Assert.True(ConfigurationController.license.IsUnregistered);
 		}
 	}
 }

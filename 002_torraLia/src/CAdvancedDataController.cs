@@ -93,7 +93,7 @@ namespace torraLia
                 // one ending at 23:59 or later is left out. The Is Not Null test drops participant
                 // rows that have no reservation.
                 sql =  "SELECT Reservation.name as Arrangement, (AppUser.Firstname [CONCATOPERATOR] ' ' [CONCATOPERATOR] Appuser.Lastname) as Arrangør, (Participant.firstname [CONCATOPERATOR] ' ' [CONCATOPERATOR] Participant.lastname) as Gæst, Participant.company as Firma, reservation.start_time as start_time, reservation.address_note " +
-                        "FROM ((ReservationParticipant LEFT JOIN Participant ON Participant.participant_id = ReservationParticipant.participant_id) LEFT JOIN Reservation ON ReservationParticipant.reservation_id = Reservation.reservation_id) LEFT JOIN AppUser ON Reservation.owner_user_id = AppUser.user_id " +
+                        "FROM ((Participant RIGHT JOIN ReservationParticipant ON Participant.participant_id = ReservationParticipant.participant_id) LEFT JOIN Reservation ON ReservationParticipant.reservation_id = Reservation.reservation_id) LEFT JOIN AppUser ON Reservation.owner_user_id = AppUser.user_id " +
                         "WHERE (((Reservation.reservation_id) Is Not Null)) AND  reservation.start_time > '" + pStartTime.ToString("yyyy-MM-dd 00:00:00") + "' " +
                         "AND  reservation.end_time < '" + pStartTime.ToString("yyyy-MM-dd 23:59:00") + "' " +
                         "ORDER BY  reservation.start_time, reservation.name";

@@ -328,8 +328,7 @@ namespace torraLia{
 				lGuest.AllowQuickRegistration = (pDR["allow_quick_registration"].ToString() == "0"?false:true);
 
 				// A missing, NULL or unreadable image leaves Image unset instead of failing the
-				// whole row, which matters for queries such as lookUpGuest that select no image
-				// column.
+				// whole row.
 				try{
 					byte[] content = (byte[])pDR["image"];
 					MemoryStream lMS = new MemoryStream(content);

@@ -466,6 +466,7 @@ namespace TestCtrl
                 unlockROMS = false;
             }
             this.bookingintegrationCHK.Enabled = unlockROMS;
+            this.bookingintegrationCHK.Checked = unlockROMS;
 
             //Safety verification:
             bool unlockSafetyCHK = ConfigurationController.clientConfig.aFieldsEnabled;
