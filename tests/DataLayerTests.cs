@@ -65,6 +65,17 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ASavedRegistrationIsSeenOnceAsAChangeByTheTimerRefresh()
+		{
+			new DatabaseController().executeNoneQuery("UPDATE DBStatus SET updatetime = 19000101120000");
+			aDDC.isDataUpdated();
+			Assert.False(aDDC.isDataUpdated());
+			preRegister("Timo");
+			Assert.True(aDDC.isDataUpdated());
+			Assert.False(aDDC.isDataUpdated());
+		}
+
+		[Fact]
 		public void SampleDataIsMovedToToday()
 		{
 			aDDC.prepareDemoDatabase();

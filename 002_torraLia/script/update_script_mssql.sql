@@ -27,6 +27,9 @@ INSERT INTO configuration (fieldname, fieldvalue, deleted) VALUES ('required_saf
 INSERT INTO configuration (fieldname, fieldvalue, deleted) VALUES ('HostNotificationEmailTemplate', '[subject]Your guest has arrived[/subject][message]++visitorname++ from ++company++ checked in at ++location++ at ++checkintime++.[/message]', 0);
 INSERT INTO configuration (fieldname, fieldvalue, deleted) VALUES ('HostNotificationSMSTemplate', '[sender]Reception[/sender][message]++visitorname++ (++company++) is waiting at ++location++.[/message]', 0);
 INSERT INTO DBStatus (datakey, updatetime) VALUES ('last_changement', 19000101120000);
+-- A registration that is added, changed or deleted records the time of the change for the other desks' timer refresh.
+CREATE TRIGGER badge_changed ON badge AFTER INSERT, UPDATE, DELETE AS UPDATE DBStatus SET updatetime = CAST(REPLACE(REPLACE(REPLACE(CONVERT(varchar(19), GETDATE(), 120), '-', ''), ' ', ''), ':', '') AS bigint) WHERE datakey = 'last_changement';
+CREATE TRIGGER visit_changed ON visit AFTER INSERT, UPDATE, DELETE AS UPDATE DBStatus SET updatetime = CAST(REPLACE(REPLACE(REPLACE(CONVERT(varchar(19), GETDATE(), 120), '-', ''), ' ', ''), ':', '') AS bigint) WHERE datakey = 'last_changement';
 SET IDENTITY_INSERT location ON;
 INSERT INTO location (location_id, name, deleted) VALUES (1, 'Main reception', 0);
 SET IDENTITY_INSERT location OFF;

@@ -1,7 +1,7 @@
 -- Schema and sample data of the local (SQLite) database.
 -- Run by the program when the database is new or older than the program, and safe to run again.
 -- Dates are 14-digit yyyyMMddHHmmss numbers and flags are 0/1. The update splits the script at every semicolon,
--- so none may stand inside a literal or a comment.
+-- so none may stand inside a literal or a comment, except the one that ends a trigger body before its END.
 CREATE TABLE IF NOT EXISTS configuration (fieldname TEXT NOT NULL, fieldvalue TEXT DEFAULT '', deleted INTEGER NOT NULL DEFAULT 0);
 CREATE UNIQUE INDEX IF NOT EXISTS ix_configuration_fieldname ON configuration (fieldname);
 CREATE TABLE IF NOT EXISTS location (location_id INTEGER PRIMARY KEY, name TEXT, deleted INTEGER NOT NULL DEFAULT 0);
@@ -26,6 +26,13 @@ INSERT OR IGNORE INTO configuration (fieldname, fieldvalue, deleted) VALUES ('re
 INSERT OR IGNORE INTO configuration (fieldname, fieldvalue, deleted) VALUES ('HostNotificationEmailTemplate', '[subject]Your guest has arrived[/subject][message]++visitorname++ from ++company++ checked in at ++location++ at ++checkintime++.[/message]', 0);
 INSERT OR IGNORE INTO configuration (fieldname, fieldvalue, deleted) VALUES ('HostNotificationSMSTemplate', '[sender]Reception[/sender][message]++visitorname++ (++company++) is waiting at ++location++.[/message]', 0);
 INSERT OR IGNORE INTO DBStatus (rowid, datakey, updatetime) VALUES (1, 'last_changement', 19000101120000);
+-- A registration that is added, changed or deleted records the time of the change for the other desks' timer refresh.
+CREATE TRIGGER IF NOT EXISTS badge_inserted AFTER INSERT ON badge BEGIN UPDATE DBStatus SET updatetime = CAST(strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS INTEGER) WHERE datakey = 'last_changement'; END;
+CREATE TRIGGER IF NOT EXISTS badge_updated AFTER UPDATE ON badge BEGIN UPDATE DBStatus SET updatetime = CAST(strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS INTEGER) WHERE datakey = 'last_changement'; END;
+CREATE TRIGGER IF NOT EXISTS badge_deleted AFTER DELETE ON badge BEGIN UPDATE DBStatus SET updatetime = CAST(strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS INTEGER) WHERE datakey = 'last_changement'; END;
+CREATE TRIGGER IF NOT EXISTS visit_inserted AFTER INSERT ON visit BEGIN UPDATE DBStatus SET updatetime = CAST(strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS INTEGER) WHERE datakey = 'last_changement'; END;
+CREATE TRIGGER IF NOT EXISTS visit_updated AFTER UPDATE ON visit BEGIN UPDATE DBStatus SET updatetime = CAST(strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS INTEGER) WHERE datakey = 'last_changement'; END;
+CREATE TRIGGER IF NOT EXISTS visit_deleted AFTER DELETE ON visit BEGIN UPDATE DBStatus SET updatetime = CAST(strftime('%Y%m%d%H%M%S', 'now', 'localtime') AS INTEGER) WHERE datakey = 'last_changement'; END;
 INSERT OR IGNORE INTO location (location_id, name, deleted) VALUES (1, 'Main reception', 0);
 INSERT OR IGNORE INTO company (company_id, name, display_name, deleted) VALUES (1, 'Our company', 'Our company', 0);
 INSERT OR IGNORE INTO cardtype (cardtype_id, name, deleted) VALUES (1, 'Visitor', 0);

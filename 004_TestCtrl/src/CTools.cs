@@ -291,8 +291,9 @@ namespace TestCtrl {
             DatabaseController db = new DatabaseController();
             string delimiter = ";";
             // The script is split on every semicolon and each piece runs as its own command, so no
-            // statement in the update script may contain a semicolon inside a literal or a body.
-            string[] sqlStatements = sql.Split(delimiter.ToCharArray());
+            // statement in the update script may contain a semicolon inside a literal, except the
+            // one before END that closes a trigger body.
+            string[] sqlStatements = System.Text.RegularExpressions.Regex.Split(sql, delimiter + @"(?!\s*END\b)");
             System.Collections.IEnumerator myEnum = sqlStatements.GetEnumerator();
             DateTime start = DateTime.Now;
             string errorMessage = "";
