@@ -79,6 +79,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AfterASaveTheFormHoldsNoGuestAndASecondSaveIsRefused()
+		{
+			aPanel.resetAndShowPrePanel();
+			// A key typed into the guest box, as a user types the name.
+			typeof(belraTro.AutoCompleteComboBox).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+				.Invoke(aPanel.li_allguests, new object[] { new KeyEventArgs(Keys.W) });
+			typeGuest("Walter Tester", "Test Ltd");
+			PanelTests.get<TextBox>(aPanel, "startTime").Text = "00:00";
+			aPanel.saveRegistration();
+			aPanel.resetAndShowPrePanel();
+			aPanel.updatePreReggedGuests();
+
+			Assert.Equal("", aPanel.li_allguests.Text);
+			Assert.Null(aPanel.getViewState().Guest);
+			string lGuests = new DatabaseController().getDataSet("SELECT * FROM participant").GetXml();
+			Assert.Equal(CTools.getTranslation("msg_guest_name_missing"), Assert.Throws<Exception>(() => aPanel.saveRegistration()).Message);
+			Assert.Equal(lGuests, new DatabaseController().getDataSet("SELECT * FROM participant").GetXml());
+		}
+
+		[Fact]
 		public void APreRegistrationFromTheOverviewLoadsIntoTheForm()
 		{
 			aPanel.updatePanelToPreRegistratedBadge(1, DateTime.Today);

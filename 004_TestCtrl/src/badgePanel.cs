@@ -224,7 +224,18 @@ namespace TestCtrl
 			li_allguests.Items.Clear();
 			foreach (GuestNameAndID lGuest in lGuests)
 				li_allguests.Items.Add(lGuest);
-			li_allguests.Text = lText;
+			setGuestText(lText);
+		}
+
+		/// <summary>
+		/// Sets the guest box's text as it stands: its type-ahead, still on after the last key
+		/// press, would complete an empty text to the first guest.
+		/// </summary>
+		private void setGuestText(string pText)
+		{
+			li_allguests.FindExact = true;
+			li_allguests.Text = pText;
+			li_allguests.FindExact = false;
 		}
 
 		/// <summary>The guests checked in today at the reception location, for check-out.</summary>
@@ -253,7 +264,7 @@ namespace TestCtrl
 
 		private void clearFields()
 		{
-			li_allguests.Text = "";
+			setGuestText("");
 			guestCompany.Text = "";
 			guestEmail.Text = "";
 			guestMobile.Text = "";
