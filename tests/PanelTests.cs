@@ -138,6 +138,26 @@ namespace Tests
 		}
 
 		[Fact]
+		public void NoRowStaysSelectedInAListAfterADelete()
+		{
+			resourceListPanel lPanel = new resourceListPanel(aMainForm);
+			using (Form lForm = new Form())
+			{
+				lForm.Controls.Add(lPanel);
+				lForm.Show();
+				evmeRo.Misc.ReadOnlyGrid lGrid = get<evmeRo.Misc.ReadOnlyGrid>(lPanel, "dataGrid1");
+				// The first row clicked: the grid selects it and the panel takes its resource.
+				lGrid.CurrentCell = new DataGridCell(0, 1);
+				lGrid.Select(0);
+				typeof(entityListPanel).GetMethod("dataGrid1_singleClickHandler", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lPanel, null);
+				lPanel.deleteEntity();
+
+				Assert.Equal(1, aDDC.getAllResourcesDataSet().Tables[0].Rows.Count);
+				Assert.False(lGrid.IsSelected(0));
+			}
+		}
+
+		[Fact]
 		public void ACompanyIsRenamedInTheCompaniesPanel()
 		{
 			CompaniesPanel lPanel = new CompaniesPanel(aMainForm);

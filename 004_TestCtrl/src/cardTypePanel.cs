@@ -235,6 +235,7 @@ namespace TestCtrl
 
 			updateGrid();
 			mainForm.BaseDataChanged();
+			newButton.Visible = true;
 			
 			showInputFields(false);
 			selectRowForCurrentCardType();

@@ -18,6 +18,23 @@ namespace evmeRo.Misc
 			ReadOnly = true;
 		}
 
+		/// <summary>
+		/// Binds new data with no row selected, as the stock grid does on .NET: Mono's grid keeps the row
+		/// numbers it had selected, and its next click fails on those past the end of the new data.
+		/// </summary>
+		public new void SetDataBinding(object pDataSource, string pDataMember)
+		{
+			ResetSelection();
+			base.SetDataBinding(pDataSource, pDataMember);
+		}
+
+		/// <summary>Entering an empty list starts no edit: Mono's grid would edit a first row that is not there.</summary>
+		protected override void OnEnter(EventArgs e)
+		{
+			if (ListManager == null || ListManager.Count > 0)
+				base.OnEnter(e);
+		}
+
 		private bool onRow(Point pPoint)
 		{
 			DataGrid.HitTestInfo lHit = HitTest(pPoint);
