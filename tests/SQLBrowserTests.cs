@@ -20,7 +20,7 @@ namespace Tests
 		private string script(string pSql)
 		{
 			string lFile = Path.Combine(aDir, "script.sql");
-			File.WriteAllText(lFile, pSql);
+			File.WriteAllText(lFile, pSql, System.Text.Encoding.GetEncoding(1252));
 			return lFile;
 		}
 
@@ -30,6 +30,14 @@ namespace Tests
 			string lOut = Path.Combine(aDir, "out.csv");
 			new SQLForm(new string[] { script("SELECT firstname, lastname FROM participant WHERE participant_id <= 2 ORDER BY participant_id"), lOut });
 			Assert.Equal(new[] { "John,Smith", "Eva,Nielsen" }, File.ReadAllLines(lOut));
+		}
+
+		[Fact]
+		public void ASilentExportWritesInTheConfiguredCodePage()
+		{
+			string lOut = Path.Combine(aDir, "out.csv");
+			new SQLForm(new string[] { script("SELECT 'Søren', 'Ærø'"), lOut });
+			Assert.Equal(System.Text.Encoding.GetEncoding(850).GetBytes("Søren,Ærø" + Environment.NewLine), File.ReadAllBytes(lOut));
 		}
 
 		[Fact]

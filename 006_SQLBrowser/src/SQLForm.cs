@@ -55,6 +55,9 @@ namespace SQLBrowser
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			// Mono scales the controls of the tab pages for AutoScaleBaseSize and then moves the anchored
+			// ones again for their grown page, out of it; the form keeps its designed size.
+			AutoScale = false;
 
 			if (pAutoRunScript)
 			{
@@ -848,12 +851,12 @@ namespace SQLBrowser
 						{
 							// A new writer is needed for each statement because exportToFile
 							// always closes the one it gets.
-							vFileStream = new StreamWriter(pFileName, false, System.Text.Encoding.GetEncoding(1252));
+							vFileStream = new StreamWriter(pFileName, false, GetEncoding());
 							vFirstTime = false;
 						} 
 						else
 						{
-							vFileStream = new StreamWriter(pFileName, true, System.Text.Encoding.GetEncoding(1252));
+							vFileStream = new StreamWriter(pFileName, true, GetEncoding());
 						}
 
 						exportToFile(vFileStream, vSeparator);
@@ -878,7 +881,7 @@ namespace SQLBrowser
 				RunSQL(vSQLScript);
 
 				//NEW FILE - OVERRIDE EXISTING
-				vFileStream = new StreamWriter(pFileName, false, System.Text.Encoding.GetEncoding(1252));
+				vFileStream = new StreamWriter(pFileName, false, GetEncoding());
 				exportToFile(vFileStream, vSeparator);
 				
 				//TAG BOOKINGS AS EXPORTED
