@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using evmeRo;
 
 namespace TestCtrl
@@ -18,21 +19,62 @@ namespace TestCtrl
 		{
 			Process lCurrent = Process.GetCurrentProcess();
 			string lOwner = owner(lCurrent.Id);
-			foreach (Process lProcess in Process.GetProcessesByName(lCurrent.ProcessName))
+			foreach (Process lProcess in Process.GetProcesses())
 			{
-				if (lProcess.Id != lCurrent.Id && (owner(lProcess.Id) == lOwner) == pSameUser)
+				if (lProcess.Id != lCurrent.Id && runsThisProgram(lProcess, lCurrent) && (owner(lProcess.Id) == lOwner) == pSameUser)
 					return lProcess.Id;
 			}
 			return 0;
 		}
 
 		/// <summary>
-		/// Brings the running instance forward where the windowing system lets a program do that;
-		/// otherwise it is only logged.
+		/// True for a process of this program: one of the same name, or, under Mono, where the other
+		/// processes of a program carry the runtime's name, one whose command line starts with the same
+		/// runtime as this one and names the same program file.
+		/// </summary>
+		private static bool runsThisProgram(Process pProcess, Process pCurrent)
+		{
+			try
+			{
+				if (pProcess.ProcessName == pCurrent.ProcessName)
+					return true;
+				string[] lOurs = commandLine(pCurrent.Id);
+				string[] lTheirs = commandLine(pProcess.Id);
+				string lProgram = Path.GetFileName(Environment.GetCommandLineArgs()[0]);
+				return lTheirs[0] == lOurs[0] && Array.Exists(lTheirs, a => Path.GetFileName(a) == lProgram);
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+
+		private static string[] commandLine(int pProcessId)
+		{
+			return File.ReadAllText("/proc/" + pProcessId + "/cmdline").Split('\0');
+		}
+
+		[DllImport("user32.dll")]
+		private static extern bool ShowWindowAsync(IntPtr hWnd, int nCmdShow);
+		[DllImport("user32.dll")]
+		private static extern bool SetForegroundWindow(IntPtr hWnd);
+		private const int SW_RESTORE = 9;
+
+		/// <summary>
+		/// Brings the running instance's main window forward on Windows; where the windowing system
+		/// offers no such call, as under Mono, it is only logged.
 		/// </summary>
 		public static void ActivateProcessMainWindow(long pProcessId)
 		{
 			CLogger.debug("Program already running as process " + pProcessId);
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+				return;
+			IntPtr lWindow = Process.GetProcessById((int)pProcessId).MainWindowHandle;
+			if (lWindow != IntPtr.Zero)
+			{
+				ShowWindowAsync(lWindow, SW_RESTORE);
+				SetForegroundWindow(lWindow);
+			}
 		}
 
 		/// <summary>The user id a process runs under, where the system tells it.</summary>

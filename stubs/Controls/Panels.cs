@@ -1,5 +1,5 @@
 // Stand-in for the outside Salamander collapsible panel bar, which no registry serves: a bar that stacks
-// its panels, and panels whose title bar opens and closes them.
+// its panels and scrolls when they reach past its bottom, and panels whose title bar opens and closes them.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -77,6 +77,26 @@ namespace Salamander.Windows.Forms
 	{
 		public int Border = 8;
 		public int Spacing = 8;
+
+		/// <summary>Scrolls when its open panels reach past its bottom.</summary>
+		public CollapsiblePanelBar()
+		{
+			AutoScroll = true;
+		}
+
+		/// <summary>
+		/// Fits its panels to its width, less a scroll bar's when they reach near or past its bottom, so that
+		/// it never needs a horizontal scroll bar.
+		/// </summary>
+		protected override void OnLayout(LayoutEventArgs e)
+		{
+			int lBottom = 0;
+			foreach (Control lControl in Controls)
+				lBottom = Math.Max(lBottom, lControl.Bottom - AutoScrollPosition.Y);
+			foreach (Control lControl in Controls)
+				lControl.Width = ClientSize.Width - 2 * Border - (lBottom > ClientSize.Height - SystemInformation.HorizontalScrollBarHeight ? SystemInformation.VerticalScrollBarWidth : 0);
+			base.OnLayout(e);
+		}
 
 		protected override void OnControlAdded(ControlEventArgs e)
 		{
