@@ -19,29 +19,29 @@ namespace TestCtrl
 		{
 			Process lCurrent = Process.GetCurrentProcess();
 			string lOwner = owner(lCurrent.Id);
+			string[] lOurs = commandLine(lCurrent.Id);
+			string lProgram = Path.GetFileName(Environment.GetCommandLineArgs()[0]);
 			foreach (Process lProcess in Process.GetProcesses())
 			{
-				if (lProcess.Id != lCurrent.Id && runsThisProgram(lProcess, lCurrent) && (owner(lProcess.Id) == lOwner) == pSameUser)
+				if (lProcess.Id != lCurrent.Id && runsThisProgram(lProcess, lCurrent.ProcessName, lOurs, lProgram) && (owner(lProcess.Id) == lOwner) == pSameUser)
 					return lProcess.Id;
 			}
 			return 0;
 		}
 
 		/// <summary>
-		/// True for a process of this program: one of the same name, or, under Mono, where the other
-		/// processes of a program carry the runtime's name, one whose command line starts with the same
-		/// runtime as this one and names the same program file.
+		/// True for a process of this program: one of this one's name (pName), or, under Mono, where the
+		/// other processes of a program carry the runtime's name, one whose command line starts with the
+		/// same runtime as this one's (pOurs) and names the same program file (pProgram).
 		/// </summary>
-		private static bool runsThisProgram(Process pProcess, Process pCurrent)
+		private static bool runsThisProgram(Process pProcess, string pName, string[] pOurs, string pProgram)
 		{
 			try
 			{
-				if (pProcess.ProcessName == pCurrent.ProcessName)
+				if (pProcess.ProcessName == pName)
 					return true;
-				string[] lOurs = commandLine(pCurrent.Id);
 				string[] lTheirs = commandLine(pProcess.Id);
-				string lProgram = Path.GetFileName(Environment.GetCommandLineArgs()[0]);
-				return lTheirs[0] == lOurs[0] && Array.Exists(lTheirs, a => Path.GetFileName(a) == lProgram);
+				return lTheirs[0] == pOurs[0] && Array.Exists(lTheirs, a => Path.GetFileName(a) == pProgram);
 			}
 			catch (Exception)
 			{
@@ -49,9 +49,17 @@ namespace TestCtrl
 			}
 		}
 
+		/// <summary>A process's command line, where the system tells it; otherwise none.</summary>
 		private static string[] commandLine(int pProcessId)
 		{
-			return File.ReadAllText("/proc/" + pProcessId + "/cmdline").Split('\0');
+			try
+			{
+				return File.ReadAllText("/proc/" + pProcessId + "/cmdline").Split('\0');
+			}
+			catch (Exception)
+			{
+				return new string[0];
+			}
 		}
 
 		[DllImport("user32.dll")]
