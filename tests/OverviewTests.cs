@@ -37,9 +37,14 @@ namespace Tests
 		private static void selectRow(registrationOverviewPanel pPanel, string pGuest)
 		{
 			DataTable lRows = rows(pPanel);
+			DataGrid lGrid = PanelTests.get<DataGrid>(pPanel, "dataGrid1");
+			GC.KeepAlive(lGrid.Handle);
 			for (int i = 0; i < lRows.Rows.Count; i++)
 				if (lRows.Rows[i]["Guestname"].ToString() == pGuest)
+				{
 					pPanel.BindingContext[PanelTests.get<DataSet>(pPanel, "GridDataSet"), "Registrations"].Position = i;
+					lGrid.Select(i);
+				}
 		}
 
 		[Fact]
@@ -93,6 +98,23 @@ namespace Tests
 			Assert.False(PanelTests.listed(new DatabaseController().getDataSet("SELECT id FROM badge"), "id", "1"));
 
 			Assert.Throws<BadgeIllegalStateException>(() => new DomainDataController().deleteBadge(new DomainDataController().getBadge(6)));
+		}
+
+		[Fact]
+		public void ARefreshKeepsTheChosenPreRegistrationAndDeleteActsOnItAlone()
+		{
+			selectRow(aPre, "Eva Nielsen");
+			aPre.updateGrid();
+			aPre.deleteCurrentRegistration();
+			Assert.Equal(4, aPre.getNumberPreRegistrations());
+			Assert.False(PanelTests.listed(rows(aPre).DataSet, "Guestname", "Eva Nielsen"));
+
+			selectRow(aPre, "John Smith");
+			new DomainDataController().checkInBadge(new DomainDataController().getBadge(1));
+			aPre.updateGrid();
+			Assert.Empty(aPre.getSelectedBadges().aBadgePool);
+			aPre.deleteCurrentRegistration();
+			Assert.Equal(3, aPre.getNumberPreRegistrations());
 		}
 
 		[Fact]

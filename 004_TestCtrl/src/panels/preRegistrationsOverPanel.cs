@@ -56,17 +56,14 @@ namespace TestCtrl.panels
 			return numberOfRows();
 		}
 
-		/// <summary>The badges of the selected rows, or of the current row when none is selected.</summary>
+		/// <summary>The badges of the selected rows.</summary>
 		public BadgePool getSelectedBadges()
 		{
 			DomainDataController lDDC = new DomainDataController();
 			BadgePool rPool = new BadgePool();
 			for (int i = 0; i < numberOfRows(); i++)
 				if (dataGrid1.IsSelected(i))
-					rPool.Add(lDDC.getBadge(Convert.ToInt64(GridDataSet.Tables["Registrations"].DefaultView[i]["BadgeId"])));
-			DataRow lCurrent = currentRow();
-			if (rPool.aBadgePool.Count == 0 && lCurrent != null)
-				rPool.Add(lDDC.getBadge(Convert.ToInt64(lCurrent["BadgeId"])));
+					rPool.Add(lDDC.getBadge(Convert.ToInt64(rowAt(i)["BadgeId"])));
 			return rPool;
 		}
 

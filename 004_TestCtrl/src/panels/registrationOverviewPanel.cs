@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -129,11 +130,35 @@ namespace TestCtrl.panels
 			get { return locationDD.SelectedValue == null ? 0 : Convert.ToInt64(locationDD.SelectedValue); }
 		}
 
+		/// <summary>Lists the registrations again; the chosen ones that are still listed stay chosen.</summary>
 		public void updateGrid()
 		{
 			if (aFilling) return;
+			ArrayList lChosen = new ArrayList();
+			for (int i = 0; i < numberOfRows(); i++)
+				if (dataGrid1.IsSelected(i))
+					lChosen.Add(rowKey(i));
+			string lCurrent = currentRow() == null ? null : rowKey(dataGrid1.CurrentRowIndex);
 			GridDataSet = getRegistrations(selectedLocationId, filterDateTime.Value);
 			dataGrid1.SetDataBinding(GridDataSet, "Registrations");
+			for (int i = 0; i < numberOfRows(); i++)
+				if (rowKey(i) == lCurrent)
+					dataGrid1.CurrentRowIndex = i;
+			for (int i = 0; i < numberOfRows(); i++)
+				if (lChosen.Contains(rowKey(i)))
+					dataGrid1.Select(i);
+		}
+
+		/// <summary>The row at a place in the grid, in the grid's own order.</summary>
+		protected DataRow rowAt(int pIndex)
+		{
+			return ((DataRowView)((CurrencyManager)BindingContext[GridDataSet, "Registrations"]).List[pIndex]).Row;
+		}
+
+		/// <summary>A registration's badge and visit, which name its row in every new list.</summary>
+		private string rowKey(int pIndex)
+		{
+			return rowAt(pIndex)["BadgeId"] + "/" + rowAt(pIndex)["VisitId"];
 		}
 
 		protected int numberOfRows()
@@ -177,9 +202,10 @@ namespace TestCtrl.panels
 				mainForm.syncLocationDropDown((int)selectedLocationId);
 		}
 
+		/// <summary>The current row while it is highlighted, else null.</summary>
 		protected DataRow currentRow()
 		{
-			if (GridDataSet == null || dataGrid1.CurrentRowIndex < 0 || dataGrid1.CurrentRowIndex >= numberOfRows())
+			if (GridDataSet == null || dataGrid1.CurrentRowIndex < 0 || dataGrid1.CurrentRowIndex >= numberOfRows() || !dataGrid1.IsSelected(dataGrid1.CurrentRowIndex))
 				return null;
 			BindingManagerBase lManager = BindingContext[GridDataSet, "Registrations"];
 			return ((DataRowView)lManager.Current).Row;
