@@ -137,15 +137,16 @@ namespace TestCtrl.panels
 			ArrayList lChosen = new ArrayList();
 			for (int i = 0; i < numberOfRows(); i++)
 				if (dataGrid1.IsSelected(i))
-					lChosen.Add(rowKey(i));
-			string lCurrent = currentRow() == null ? null : rowKey(dataGrid1.CurrentRowIndex);
+					lChosen.Add(rowKey(rowAt(i)));
+			DataRow lCurrentRow = currentRow();
+			string lCurrent = lCurrentRow == null ? null : rowKey(lCurrentRow);
 			GridDataSet = getRegistrations(selectedLocationId, filterDateTime.Value);
 			dataGrid1.SetDataBinding(GridDataSet, "Registrations");
 			for (int i = 0; i < numberOfRows(); i++)
-				if (rowKey(i) == lCurrent)
+				if (rowKey(rowAt(i)) == lCurrent)
 					dataGrid1.CurrentRowIndex = i;
 			for (int i = 0; i < numberOfRows(); i++)
-				if (lChosen.Contains(rowKey(i)))
+				if (lChosen.Contains(rowKey(rowAt(i))))
 					dataGrid1.Select(i);
 		}
 
@@ -156,9 +157,9 @@ namespace TestCtrl.panels
 		}
 
 		/// <summary>A registration's badge and visit, which name its row in every new list.</summary>
-		private string rowKey(int pIndex)
+		private static string rowKey(DataRow pRow)
 		{
-			return rowAt(pIndex)["BadgeId"] + "/" + rowAt(pIndex)["VisitId"];
+			return pRow["BadgeId"] + "/" + pRow["VisitId"];
 		}
 
 		protected int numberOfRows()
@@ -207,8 +208,7 @@ namespace TestCtrl.panels
 		{
 			if (GridDataSet == null || dataGrid1.CurrentRowIndex < 0 || dataGrid1.CurrentRowIndex >= numberOfRows() || !dataGrid1.IsSelected(dataGrid1.CurrentRowIndex))
 				return null;
-			BindingManagerBase lManager = BindingContext[GridDataSet, "Registrations"];
-			return ((DataRowView)lManager.Current).Row;
+			return rowAt(dataGrid1.CurrentRowIndex);
 		}
 
 		private void dataGrid1_doubleClickHandler()
