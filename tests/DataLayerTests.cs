@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using torraLia;
 using evmeRo;
 using Xunit;
@@ -98,10 +99,83 @@ namespace Tests
 		{
 			CBadge lToday = preRegister("Carl");
 			CVisit lVisit = aDDC.checkInBadge(lToday);
+			// A guest of a coming reservation has no badge yet, and stays.
+			CGuest lInvited = aDDC.newGuest();
+			lInvited.Firstname = "Ivy";
+			lInvited.Lastname = "Invited";
+			aDDC.saveGuest(lInvited);
+			new DatabaseController().executeNoneQuery("INSERT INTO reservationparticipant (reservation_id, participant_id) VALUES (7, @p0)", lInvited.Id);
 			aDDC.CleanupDatabase(new DateTime(2025, 1, 1));
 			DataTable lVisits = new DatabaseController().getDataSet("SELECT id FROM visit").Tables[0];
 			Assert.Equal(1, lVisits.Rows.Count);
 			Assert.Equal(lVisit.VisitId, Convert.ToInt64(lVisits.Rows[0]["id"]));
+			Assert.True(PanelTests.listed(new DatabaseController().getDataSet("SELECT lastname FROM participant"), "lastname", "Invited"));
+		}
+
+		[Fact]
+		public void EachRegistrationOfTheDayAtALocationGetsItsOwnVisit()
+		{
+			CLocation lGate = aDDC.newLocation();
+			lGate.Name = "Gate";
+			aDDC.saveLocation(lGate);
+			// A guest checked in at another location first, so the lower badge id is not listed.
+			ConfigurationController.clientConfig.aReceptionLocationId = (int)lGate.Id;
+			CBadge lElsewhere = preRegister("Elsa");
+			lElsewhere.ExpectedCheckInLocationId = lGate.Id;
+			aDDC.saveBadge(lElsewhere);
+			aDDC.checkInBadge(lElsewhere);
+			ConfigurationController.clientConfig.aReceptionLocationId = 1;
+			CBadge lHere = preRegister("Hugo");
+			lHere.ExpectedCheckInLocationId = 1;
+			aDDC.saveBadge(lHere);
+			CVisit lVisit = aDDC.checkInBadge(lHere);
+
+			DataTable lDay = new CBadgeController().getAllRegistratedBadges(-1, 1, DateTime.Now).Tables[0];
+			Assert.Single(lDay.Rows);
+			Assert.Equal(lVisit.VisitId, Convert.ToInt64(lDay.Rows[0]["visitid"]));
+		}
+
+		[Fact]
+		public void RegistrationsSortByTheChosenKeyAndDirection()
+		{
+			CRegistrationRow lAnna = new CRegistrationRow(false, 0, 1, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, "Host", "Anna", "", "");
+			CRegistrationRow lBo = new CRegistrationRow(false, 0, 2, DateTime.Now, DateTime.Now, DateTime.Now, DateTime.Now, "Host", "Bo", "", "");
+			Assert.True(new CRegistrationComparer("Guestname", SortDirection.Ascending).Compare(lAnna, lBo) < 0);
+			Assert.True(new CRegistrationComparer("Guestname", SortDirection.Descending).Compare(lAnna, lBo) > 0);
+		}
+
+		[Fact]
+		public void HostsAreLookedUpAndMovedToACompanyWithTheirCache()
+		{
+			// A new host has no company yet.
+			CHost lNew = aDDC.newHost();
+			Assert.Equal(-1, new CHostController().findHostOnPhoneticNames(null).Cast<HostNameAndID>().Single(e => e.aId == lNew.Id).aCompanyID);
+
+			aDDC.getAllHostsDataSet();
+			aDDC.addAllHostsToCompany(2);
+			foreach (CHost lHost in Cache.aHostTable.Values)
+				Assert.Equal(2, lHost.CompanyId);
+		}
+
+		[Fact]
+		public void TheDaysReservationGuestsAreListedWhateverTheCultureSeparatesTimeWith()
+		{
+			DatabaseController lDB = new DatabaseController();
+			lDB.executeNoneQuery("INSERT INTO reservation (reservation_id, name, owner_user_id, start_time, end_time) VALUES (7, 'Late meeting', 1, @p0, @p1)",
+				DateTime.Today.AddHours(22).ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Today.AddHours(23.5).ToString("yyyy-MM-dd HH:mm:ss"));
+			lDB.executeNoneQuery("INSERT INTO reservationparticipant (reservation_id, participant_id) VALUES (7, 1)");
+			System.Globalization.CultureInfo lCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Globalization.CultureInfo lDotted = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+			lDotted.DateTimeFormat.TimeSeparator = ".";
+			System.Threading.Thread.CurrentThread.CurrentCulture = lDotted;
+			try
+			{
+				Assert.Single(aDDC.getGuestListAndHosts(DateTime.Now).Tables[0].Rows);
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = lCulture;
+			}
 		}
 	
 		[Fact]

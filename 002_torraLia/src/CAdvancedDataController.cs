@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Data.OleDb;
+using System.Globalization;
 using evmeRo;
 
 
@@ -94,8 +95,8 @@ namespace torraLia
                 // rows that have no reservation.
                 sql =  "SELECT Reservation.name as Arrangement, (AppUser.Firstname [CONCATOPERATOR] ' ' [CONCATOPERATOR] Appuser.Lastname) as Arrangør, (Participant.firstname [CONCATOPERATOR] ' ' [CONCATOPERATOR] Participant.lastname) as Gæst, Participant.company as Firma, reservation.start_time as start_time, reservation.address_note " +
                         "FROM ((Participant RIGHT JOIN ReservationParticipant ON Participant.participant_id = ReservationParticipant.participant_id) LEFT JOIN Reservation ON ReservationParticipant.reservation_id = Reservation.reservation_id) LEFT JOIN AppUser ON Reservation.owner_user_id = AppUser.user_id " +
-                        "WHERE (((Reservation.reservation_id) Is Not Null)) AND  reservation.start_time > '" + pStartTime.ToString("yyyy-MM-dd 00:00:00") + "' " +
-                        "AND  reservation.end_time < '" + pStartTime.ToString("yyyy-MM-dd 23:59:00") + "' " +
+                        "WHERE (((Reservation.reservation_id) Is Not Null)) AND  reservation.start_time > '" + pStartTime.ToString("yyyy-MM-dd 00:00:00", CultureInfo.InvariantCulture) + "' " +
+                        "AND  reservation.end_time < '" + pStartTime.ToString("yyyy-MM-dd 23:59:00", CultureInfo.InvariantCulture) + "' " +
                         "ORDER BY  reservation.start_time, reservation.name";
                 
 
@@ -141,9 +142,9 @@ namespace torraLia
 
 
                 //Delete from participant where participant_id not in (select participant_id from badge)
-                sql = "DELETE FROM participant WHERE participant_id not in (select participant_id from badge)";
+                sql = "DELETE FROM participant WHERE participant_id not in (select participant_id from badge) AND participant_id not in (select participant_id from reservationparticipant)";
                 // Removes every participant without a remaining badge, including participants that
-                // never had one.
+                // never had one, unless a reservation still names them.
                 c.executeNoneQuery(sql);
 
             }

@@ -178,9 +178,13 @@ namespace torraLia
                 DataSet rDS = myDC.getDataSet(myQuery, "badges");
                 return RowToObject(rDS.Tables[0].Rows[0]);
             }
+            catch (DatabaseException)
+            {
+                throw;
+            }
             catch (Exception)
             {
-                // maybe we failed because no badges, otherwise we dont know...
+                // maybe we failed because no badges
                 throw new Exception("no badge for guest - caught in getLastBadgeForGuest");
             }
             finally
@@ -537,14 +541,15 @@ namespace torraLia
             string query2 = "";
             DateTime myStartDate = (DateTime)(pOnDate);
             DateTime myEndDate = (DateTime) (pOnDate);
-            // Only hours and minutes are removed; seconds and milliseconds stay. Example: 14:37:25
-            // gives a window from 00:00:25 to 23:59:25.
+            // Hours, minutes and seconds are removed. Example: 14:37:25 gives a window from
+            // 00:00:00 to 23:59:59.
             myStartDate =  myStartDate.AddHours( -myStartDate.Hour ); 
             myStartDate = myStartDate.AddMinutes( -myStartDate.Minute );
-            // The end is derived from the trimmed start rather than from pOnDate, so the window is
-            // always 23 hours 59 minutes long.
+            myStartDate = myStartDate.AddSeconds( -myStartDate.Second );
+            // The end is derived from the trimmed start rather than from pOnDate.
             myEndDate = myStartDate.AddHours( 23 ); 
             myEndDate = myEndDate.AddMinutes(59);
+            myEndDate = myEndDate.AddSeconds(59);
 
             // Only visits with check-in inside the day window and still without checkout are
             // listed, so guests who arrived on an earlier day are not.
@@ -582,12 +587,13 @@ namespace torraLia
             
             DateTime myStartDate = (DateTime)(pOnDate);
             DateTime myEndDate = (DateTime) (pOnDate);
-            // Same window as for check-ins: hours and minutes are cleared, seconds are kept, and
-            // the end is 23:59 later.
+            // Same window as for check-ins: the day from 00:00:00 to 23:59:59.
             myStartDate =  myStartDate.AddHours( -myStartDate.Hour ); 
             myStartDate = myStartDate.AddMinutes( -myStartDate.Minute );
+            myStartDate = myStartDate.AddSeconds( -myStartDate.Second );
             myEndDate = myStartDate.AddHours( 23 ); 
             myEndDate = myEndDate.AddMinutes(59);
+            myEndDate = myEndDate.AddSeconds(59);
             
             query2 = "SELECT badge.reservation_id as badge_reservation_id,badge.related_to_reservation as badge_related_to_reservation,badge.alternate_hostname as badge_alternative_hostname,badge.custom_field as custom_field,location.name as location_name,badge.id as badge_id,badge.start_date as badge_start_date,badge.end_date as badge_end_date,badge.comment as badge_comment,badge.state as badge_state,badge.item_id as badge_itemid,appuser.firstname as appuser_firstname,appuser.lastname as appuser_lastname,appuser.company_id as company_id,participant.firstname as participant_firstname,participant.lastname as participant_lastname,participant.company as participant_company,participant.participant_id as participant_participant_id,visit.id as visit_id, visit.checkin_date as visit_checkin_date, visit.checkout_date as visit_checkout_date, visit.checkin_host_id as visit_checkin_host_id, visit.checkout_host_id as visit_checkout_host_id FROM (((Badge RIGHT JOIN Visit ON Badge.id = Visit.badge_id) LEFT JOIN participant ON Badge.participant_id = participant.participant_id) LEFT JOIN appuser ON Badge.host_id = appuser.user_id) LEFT JOIN location ON Badge.expected_checkin_location_id = location.location_id WHERE  Visit.checkout_date > " + myStartDate.ToString("yyyyMMddHHmmss")  + " AND Visit.checkout_date < " + myEndDate.ToString("yyyyMMddHHmmss") + "";
             query1 = "SELECT badge.reservation_id as badge_reservation_id,badge.related_to_reservation as badge_related_to_reservation,badge.alternate_hostname as badge_alternative_hostname,badge.custom_field as custom_field,location.name as location_name,badge.id as badge_id,badge.start_date as badge_start_date,badge.end_date as badge_end_date,badge.comment as badge_comment,badge.state as badge_state,badge.item_id as badge_itemid,appuser.firstname as appuser_firstname,appuser.lastname as appuser_lastname,appuser.company_id as company_id,participant.firstname as participant_firstname,participant.lastname as participant_lastname,participant.company as participant_company,participant.participant_id as participant_participant_id,visit.id as visit_id, visit.checkin_date as visit_checkin_date, visit.checkout_date as visit_checkout_date, visit.checkin_host_id as visit_checkin_host_id, visit.checkout_host_id as visit_checkout_host_id FROM Visit LEFT JOIN Badge ON Visit.badge_id = badge.id LEFT JOIN participant ON Badge.participant_id = participant.participant_id LEFT JOIN appuser ON Badge.host_id = appuser.user_id LEFT JOIN location ON Badge.expected_checkin_location_id = location.location_id WHERE  Visit.checkout_date > " + myStartDate.ToString("yyyyMMddHHmmss") + " AND Visit.checkout_date < " + myEndDate.ToString("yyyyMMddHHmmss") + "";  
@@ -627,12 +633,12 @@ namespace torraLia
             string query1 = "";
             string query2 = "";           
             
-            // Same day window as the other lists: 00:mm:ss cleared of hours and minutes only, with
-            // the end 23:59 later.
+            // The day from 00:00:00, with the end 23:59 later, as a badge's day end.
             DateTime myStartDate = (DateTime)(pOnDate);
             DateTime myEndDate = (DateTime)(pOnDate);
             myStartDate = myStartDate.AddHours(-myStartDate.Hour);
             myStartDate = myStartDate.AddMinutes(-myStartDate.Minute);
+            myStartDate = myStartDate.AddSeconds(-myStartDate.Second);
             myEndDate = myStartDate.AddHours(23);
             myEndDate = myEndDate.AddMinutes(59);
 
@@ -701,9 +707,9 @@ namespace torraLia
             querySQLLITE = "SELECT DISTINCT badge.id as badgeid,badge.state as badgestate,badge.host_id as hostid, badge.related_to_reservation as badge_related_to_reservation,badge.alternate_hostname as badge_alternative_hostname,badge.reservation_id as badge_reservation_id,badge.expected_checkin_location_id as expected_checking_locationid,appuser.firstname || ' ' || appuser.lastname as hostname,badge.participant_id as participantid, appuser.initial, appuser.user_id, appuser.company_id as company_id,participant.participant_id, participant.firstname || ' ' ||  participant.lastname as participantname,participant.company as participantcompany,guestcategory.name as guestcategory, cardtype.name as cardtype, badge.start_date as badgestartdate,badge.end_date as badgeenddate, badge.item_id as badge_itemid,badge.comment as badgecomment ";
             subQuery = "FROM badge LEFT JOIN appuser ON badge.host_id = appuser.user_id LEFT JOIN participant ON badge.participant_id = participant.participant_id LEFT JOIN guestcategory ON badge.guest_category_id = guestcategory.guestcategory_id LEFT JOIN cardtype ON badge.card_type_id = cardtype.cardtype_id";
             // Selects badges that overlap the day in three ways: running across its start, running
-            // across its end, or lying inside it. All comparisons are strict. Dates are compared
-            // as yyyyMMddHHmmss numbers.
-            subQuerySubQuery = "( (badge.start_date < " + wantedStartDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   > " + wantedStartDate.ToString("yyyyMMddHHmmss") + ") OR (badge.start_date < " + wantedEndDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   > " + wantedEndDate.ToString("yyyyMMddHHmmss") + ") OR (badge.start_date > " + wantedStartDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   < " + wantedEndDate.ToString("yyyyMMddHHmmss") + ") ) ";
+            // across its end, or lying inside it, its edges included. Dates are compared as
+            // yyyyMMddHHmmss numbers.
+            subQuerySubQuery = "( (badge.start_date < " + wantedStartDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   > " + wantedStartDate.ToString("yyyyMMddHHmmss") + ") OR (badge.start_date < " + wantedEndDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   > " + wantedEndDate.ToString("yyyyMMddHHmmss") + ") OR (badge.start_date >= " + wantedStartDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   <= " + wantedEndDate.ToString("yyyyMMddHHmmss") + ") ) ";
             orderByClausle = " ORDER BY badge.id ASC";
             //---- 
             //--
@@ -741,7 +747,7 @@ namespace torraLia
                 myConcatedBadgeIds = myConcatedBadgeIds + (myConcatedBadgeIds == "" ? rRow["badgeid"] : "," + rRow["badgeid"]);
             }
             myQuery = "SELECT visit.badge_id as badgeid,visit.id as visitid, visit.checkin_date as visitcheckindate, visit.checkout_date as visitcheckoutdate, visit.checkin_host_id as visit_checkin_host_id, visit.checkout_host_id as visit_checkout_host_id, visit.checkin_location_id as visit_checkin_location_id, visit.checkout_location_id as visit_checkout_location_id FROM visit ";
-            subQuerySubQuery = "(visit.checkin_date > " + wantedStartDate.ToString("yyyyMMddHHmmss") + " AND  visit.checkin_date < " + wantedEndDate.ToString("yyyyMMddHHmmss") + ") OR (visit.checkout_date > " + wantedStartDate.ToString("yyyyMMddHHmmss") + " AND  visit.checkout_date < " + wantedEndDate.ToString("yyyyMMddHHmmss") + ") ";
+            subQuerySubQuery = "((visit.checkin_date > " + wantedStartDate.ToString("yyyyMMddHHmmss") + " AND  visit.checkin_date < " + wantedEndDate.ToString("yyyyMMddHHmmss") + ") OR (visit.checkout_date > " + wantedStartDate.ToString("yyyyMMddHHmmss") + " AND  visit.checkout_date < " + wantedEndDate.ToString("yyyyMMddHHmmss") + ")) ";
             if (pLocationId > 0)
             {
                 // Keeps visits that checked in or out at the given location.
@@ -985,9 +991,9 @@ namespace torraLia
                 // saveBadge fills them.
                 string insertStatement = "insert into badge (comment) values ('new')";
                 myDC.executeNoneQuery(insertStatement);
-                // The new id is taken as the largest id in the badge table after the insert, on
-                // the same connection.
-                string query = "Select max(id) AS max_id from badge";
+                // The new id is the one given to this connection's insert, so another client's
+                // insert in between is not taken.
+                string query = myDC.UsingSQLLite() ? "Select last_insert_rowid() AS max_id" : "Select @@IDENTITY AS max_id";
                 DataSet myDS = myDC.getDataSet(query);
                 CBadge rBadge = new CBadge();
                 // Only Id is set; every other property keeps the CBadge defaults.

@@ -218,9 +218,8 @@ namespace torraLia
 
             foreach (DataRow aDR in aDS.Tables[0].Rows)
             {
-                    // Convert.ToInt32 runs before the null check. A DBNull deleted value throws
-                    // here, so the null test does not act as a fallback.
-                    if (Convert.ToInt32(aDR["deleted"]) == 0  || aDR["deleted"] == null)
+                    // An empty deleted value counts as not deleted.
+                    if (aDR["deleted"] == DBNull.Value || Convert.ToInt32(aDR["deleted"]) == 0)
                     {
                         return RowToObject(aDR);
                     }
@@ -313,8 +312,7 @@ namespace torraLia
 
         #region gemme company
         /// <summary>
-        /// The update always sets deleted to 0 or 1. This method has no finally block, so its
-        /// database controller is never closed or disposed.
+        /// The update always sets deleted to 0 or 1.
         /// </summary>
         public void saveCompany(CCompany pCompany)
         {
@@ -331,7 +329,11 @@ namespace torraLia
             {
                 throw new Exception("Error saving company to db [" + exx.Message + "]");
             }
-           
+            finally
+            {
+                aDatabaseController.closeConnection();
+                aDatabaseController.Dispose();
+            }
         }
         #endregion
     }

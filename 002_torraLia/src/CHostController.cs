@@ -151,7 +151,16 @@ namespace torraLia
 
 			DatabaseController lDBC = new DatabaseController();
 			string lSQL = "Select " + pFieldName + " From appuser where user_id = " + pHostId;
-			DataSet lDS = lDBC.getDataSet(lSQL);
+			DataSet lDS;
+			try
+			{
+				lDS = lDBC.getDataSet(lSQL);
+			}
+			finally
+			{
+				lDBC.closeConnection();
+				lDBC.Dispose();
+			}
 			string lRetur;
 
 			try
@@ -317,7 +326,7 @@ namespace torraLia
 					HostNameAndID lEntry;
 
 					lEntry.aId = Convert.ToInt32(lDR["user_id"].ToString());
-					lEntry.aCompanyID = Convert.ToInt32(lDR["company_id"].ToString());
+					lEntry.aCompanyID = lDR["company_id"].ToString() == "" ? -1 : Convert.ToInt32(lDR["company_id"].ToString());
 					lEntry.aName = lDR["firstname"].ToString() + " " + lDR["lastname"].ToString();
 
 					lNames.Add(lEntry);
@@ -478,7 +487,15 @@ namespace torraLia
 				lCondition = "SELECT * FROM AppUser WHERE " + lCondition + " order by firstname, lastname";
 			}
 			
-			return lDBC.getDataSet(lCondition, "hosts");
+			try
+			{
+				return lDBC.getDataSet(lCondition, "hosts");
+			}
+			finally
+			{
+				lDBC.closeConnection();
+				lDBC.Dispose();
+			}
 		}
 
 		public CHost getHostFromAutoComplete(string hostDDItem)
@@ -566,6 +583,7 @@ namespace torraLia
 			{
 				string lSQL = "UPDATE APPUSER SET company_id = " + companyId.ToString();
 				lDBC.executeNoneQuery(lSQL);
+				Cache.aHostDataset = null;
 				setHostCache();
 			}
 			catch (Exception E)
@@ -641,7 +659,16 @@ namespace torraLia
 			DatabaseController lDBC = new DatabaseController();
 			string lSQL = "SELECT AppUser.*, company.name, company.deleted FROM AppUser, company " + 
 				" where company.company_id = appuser.company_id and appuser.deleted = 0 order by firstname,lastname";
-			DataSet lDS = lDBC.getDataSet(lSQL, "hosts");
+			DataSet lDS;
+			try
+			{
+				lDS = lDBC.getDataSet(lSQL, "hosts");
+			}
+			finally
+			{
+				lDBC.closeConnection();
+				lDBC.Dispose();
+			}
 			// Same licence cap as getAllHostsDataSet, applied to this joined result, which is not
 			// cached.
 			long lMaxHosts = ConfigurationController.license.MaxHosts;
@@ -905,10 +932,9 @@ namespace torraLia
 				// Runs even when the import fails. It removes placeholder rows inserted by newHost
 				// that never got their real values saved.
 				deleteIllegalHosts();
+				lDBC.closeConnection();
+				lDBC.Dispose();
 			}
-
-			lDBC.closeConnection();
-			lDBC.Dispose();
 
 			return true;
 		}
@@ -1053,7 +1079,7 @@ namespace torraLia
 				// The cache is cleared first so that getHost rebuilds it with the new row.
 				Cache.ResetHostData();
 
-				String lSQL2 = "Select max(user_id) as user_id from appuser";
+				String lSQL2 = lDBC.UsingSQLLite() ? "Select last_insert_rowid() as user_id" : "Select @@IDENTITY as user_id";
 
 				DataSet lDS = lDBC.getDataSet(lSQL2, "hosts");
 				CHost lHost = getHost((long) Convert.ToInt32(lDS.Tables[0].Rows[0]["user_id"]));

@@ -120,6 +120,11 @@ namespace torraLia
 			{
 				throw new Exception("Error saving location to db [" + e.Message + "]");
 			}
+			finally
+			{
+				c.closeConnection();
+				c.Dispose();
+			}
 		}
 
 		/// <summary>
@@ -138,6 +143,11 @@ namespace torraLia
 			catch( System.Exception e)
 			{
 				throw new Exception("Error deleting location to db [" + e.Message + "]");
+			}
+			finally
+			{
+				c.closeConnection();
+				c.Dispose();
 			}
 		}
 

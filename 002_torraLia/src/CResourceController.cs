@@ -121,6 +121,11 @@ namespace torraLia
                 throw new Exception("Error saving resource to db [" + ex.Message + "]");
 
             }
+            finally
+            {
+                rDBCtrl.closeConnection();
+                rDBCtrl.Dispose();
+            }
         }
 
 

@@ -104,13 +104,14 @@ namespace torraLia
             DateTime dtFROM = pVisitDay;
             DateTime dtTO = pVisitDay;
 
-            // Only hours and minutes are stripped: a call at 14:37:25 gives a window from 00:00:25
-            // to 23:59:25 of that day.
+            // A call at 14:37:25 gives a window from 00:00:00 to 23:59:59 of that day.
             dtFROM = dtFROM.AddHours(-dtFROM.Hour);
             dtFROM = dtFROM.AddMinutes(-dtFROM.Minute);
+            dtFROM = dtFROM.AddSeconds(-dtFROM.Second);
 
             dtTO = dtFROM.AddHours(23);
             dtTO = dtTO.AddMinutes(59);
+            dtTO = dtTO.AddSeconds(59);
 
             // Highest id first, so the latest visit of that day is returned; no match yields
             // VisitId 0.
@@ -181,13 +182,13 @@ namespace torraLia
             string rSQL = "";
 
             // The placeholder row keeps badge_id -1 until saveVisit writes the real values;
-            // max(id) is then read back as the new id.
+            // the id given to this connection's insert is then read back as the new id.
             rSQL = "insert into visit (badge_id) "
                     + "values (-1)";
             rDBCtrl.executeNoneQuery(rSQL);
 
 
-            rSQL = "Select max(id) AS max_id from visit";
+            rSQL = rDBCtrl.UsingSQLLite() ? "Select last_insert_rowid() AS max_id" : "Select @@IDENTITY AS max_id";
             DataSet rDS = rDBCtrl.getDataSet(rSQL);
 
             DataRow rDR = rDS.Tables[0].Rows[0];

@@ -61,7 +61,7 @@ namespace torraLia
             {
                 // We are in a webservice
                 // We need a config file in the root directory
-                path1 = @"~/png_config.xml";
+                path1 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "png_config.xml");
             }
 
             if (File.Exists(path1))
@@ -105,9 +105,11 @@ namespace torraLia
             }
             catch (Exception exx)
             {
-                // getFileName is called again inside the catch. If the file is missing, it throws
-                // again, and the error is neither logged nor wrapped.
-                String errorMeldelse = "Error reading conf. - " + exx.Message + "-" + getFileName();
+                // The file name is added only when the file was found; a missing file's message
+                // already lists the places looked in.
+                if (textReader != null)
+                    textReader.Close();
+                String errorMeldelse = "Error reading conf. - " + exx.Message + (textReader != null ? "-" + getFileName() : "");
                 CLogger.error(errorMeldelse + " - please check png_config.xml that it contains ClientConfig tag");
                 throw new Exception(errorMeldelse);
             }

@@ -116,20 +116,23 @@ namespace torraLia
 
 		/// <summary>
 		/// A guest whose last-badge lookup succeeds has badge history. Such a guest is only
-		/// disabled so that the history keeps its participant. Only when the lookup throws, meaning
-		/// no badge exists, is the guest actually deleted.
+		/// disabled so that the history keeps its participant. Only when the lookup finds no badge
+		/// is the guest actually deleted; a database failure or a failed disable is thrown.
 		/// </summary>
 		public void deleteGuest(CGuest pGuest) 
 		{
 			CGuestController GuestController = new CGuestController();
+			CBadge badge = null;
 			try
 			{
 				CBadgeController BadgeController = new CBadgeController();
-				CBadge badge = BadgeController.getLastBadgeForGuest(pGuest.Id);
+				badge = BadgeController.getLastBadgeForGuest(pGuest.Id);
 				GuestController.disableGuest(pGuest);
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				if (badge != null || ex is DatabaseException)
+					throw;
 				GuestController.deleteGuest(pGuest);
 			}
 		}
@@ -663,7 +666,7 @@ namespace torraLia
 				}
 			}
 			// A badge may be deleted only if no visit can be found for it. The lookup throwing is
-			// taken to mean "never used".
+			// taken to mean "never used", unless the database failed.
 			bool checkForVisit = false;
 			try
 			{
@@ -671,6 +674,7 @@ namespace torraLia
 				VisitController.getLastVisitForBadge(pBadge.Id);
 				checkForVisit = true;
 			}
+			catch (DatabaseException) { throw; }
 			catch{}
 			if(!checkForVisit)
 			{

@@ -390,12 +390,19 @@ namespace torraLia{
 			// The field name is spliced into the SQL as an identifier, so only plain identifier
 			// characters are accepted; anything else returns "?" without querying.
 			if (pFieldName == null || !Regex.IsMatch(pFieldName, "^[A-Za-z_][A-Za-z0-9_]*$")){
+				lDB.Dispose();
 				return "?";
 			}
 
 			string query = "Select "+pFieldName+" From participant where participant_id = "+pGuestId;
 
-			System.Data.DataSet lDS = lDB.getDataSet(query);
+			System.Data.DataSet lDS;
+			try{
+				lDS = lDB.getDataSet(query);
+			}finally{
+				lDB.closeConnection();
+				lDB.Dispose();
+			}
 
 			string lReturnValue;
 			try{
@@ -695,7 +702,7 @@ namespace torraLia{
 				}
 				
 			}catch(Exception){
-
+				throw;
 			}finally{
 				lDB.closeConnection();
 				lDB.Dispose();
@@ -803,13 +810,13 @@ namespace torraLia{
 
 
 			try{				
-				// The row is inserted with a placeholder firstname and its id is then taken as the
-				// highest id, which assumes no other insert happens between the two statements.
+				// The row is inserted with a placeholder firstname and its id is then the one
+				// given to this connection's insert.
 				string insertQuery = "insert into participant (firstname) values ('new')";
 				lDB.executeNoneQuery(insertQuery);
 			
 				
-				string query = "Select max(participant_id) AS max_id from participant";
+				string query = lDB.UsingSQLLite() ? "Select last_insert_rowid() AS max_id" : "Select @@IDENTITY AS max_id";
 				System.Data.DataSet lDS = lDB.getDataSet(query);
 				DataRow lDR = lDS.Tables[0].Rows[0];
 

@@ -264,9 +264,15 @@ namespace torraLia
 					{
 						// To read the file, create a FileStream.
 						TextReader myFileStream = new StreamReader(pPath + "\\badge_" + i + ".xml");
-						// Call the Deserialize method and cast to the object type.
-						myBadgeLayout = (Layout) mySerializer.Deserialize(myFileStream);
-						myFileStream.Close();
+						try
+						{
+							// Call the Deserialize method and cast to the object type.
+							myBadgeLayout = (Layout) mySerializer.Deserialize(myFileStream);
+						}
+						finally
+						{
+							myFileStream.Close();
+						}
 
 						layouts.Add(i-1, myBadgeLayout);
 
@@ -343,16 +349,17 @@ namespace torraLia
 					{
 						string ss = dir.Substring(dir.LastIndexOf("_") + 1);
 
-						// A non-numeric id, one outside the int range, or a repeated id throws,
-						// and that folder is skipped without notice.
+						// A non-numeric id, one outside the int range, a repeated id or a bad
+						// layout throws, and that folder is skipped with a log line.
 						Int64 iii = Convert.ToInt32(ss);
 						Hashtable ht = readBadgeLayouts(dir);
 
 						// The boxed Int64 key matches the long that getLayout uses for lookups.
 						aLayoutMap.Add(  iii , ht );
 					}
-					catch (Exception )
+					catch (Exception e)
 					{
+						evmeRo.CLogger.error("Badge layouts in " + dir + " skipped: " + e.Message);
 					}
 				}
 			}

@@ -245,7 +245,7 @@ namespace torraLia
 			}
 
 
-			return i;
+			return aSortDirection == SortDirection.Descending ? -i : i;
 		}
 	}
 }
