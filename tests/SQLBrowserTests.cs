@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using SQLBrowser;
+using torraLia;
 using Xunit;
 
 namespace Tests
@@ -49,6 +50,19 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ExportedBookingsAreTaggedWithAPlainMarkWhereTheTimestampIsRefused()
+		{
+			DatabaseController lDB = new DatabaseController();
+			// A database whose exported column takes a one-digit mark only.
+			lDB.executeNoneQuery("CREATE TRIGGER short_mark BEFORE UPDATE OF exported ON booking WHEN length(NEW.exported) > 1 BEGIN SELECT RAISE(ABORT, 'mark too long'); END");
+			lDB.executeNoneQuery("INSERT INTO booking (booking_id, start_time) VALUES (1, '2026-01-05 10:00:00')");
+			string lOut = Path.Combine(aDir, "out.csv");
+			new SQLForm(new string[] { script("SELECT start_time FROM booking"), "1", lOut, "tag", "," });
+			Assert.Equal(new[] { "2026-01-05 10:00:00" }, File.ReadAllLines(lOut));
+			Assert.Equal("1", lDB.getDataSet("SELECT exported FROM booking").Tables[0].Rows[0]["exported"].ToString());
+		}
+
+		[Fact]
 		public void ADaysExportFillsThePeriodAndTakesATabSeparator()
 		{
 			string lOut = Path.Combine(aDir, "out.csv");
@@ -73,6 +87,8 @@ namespace Tests
 			System.Reflection.MethodInfo lExtract = typeof(SQLForm).GetMethod("extractToken", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
 			Assert.Equal("db1", lExtract.Invoke(null, new object[] { "server=db1;database=visitors;", "server=" }));
 			Assert.Equal("visitors", lExtract.Invoke(null, new object[] { "server=db1;database=visitors;", "database=" }));
+			// A token is found in any case, and its value keeps its own.
+			Assert.Equal("Secret1", lExtract.Invoke(null, new object[] { "Server=db1;UID=Desk;PWD=Secret1;", "pwd=" }));
 			Assert.IsType<ArgumentOutOfRangeException>(Assert.Throws<System.Reflection.TargetInvocationException>(() => lExtract.Invoke(null, new object[] { "server=db1;database=visitors", "uid=" })).InnerException);
 		}
 	}

@@ -327,10 +327,9 @@ namespace SQLBrowser
 					}
 					else if(args.Length >1 && args[0].ToLower() == "noconfig")
 					{
-						// Everything parsed from args[2] is lowercased here, so both the token
-						// names and their values, including uid and pwd, are lowercase from this
-						// point on.
-						vStringCommands = args[2].ToLower();	
+						// Token names are found in any case; their values, including uid and
+						// pwd, keep the case they were given in.
+						vStringCommands = args[2];	
 						ConfigurationController.clientConfig.DBType = "MSSQL";
 
 						//Parse parameters
@@ -504,7 +503,8 @@ namespace SQLBrowser
 			// followed by ';'. For example "server=db1;database=x;" with "server=" gives "db1". If
 			// the token is absent, IndexOf gives -1 and the Substring call throws; the callers
 			// rely on that throw to fall back.
-			return pSource.Substring(pSource.IndexOf(pToken)+pToken.Length, pSource.IndexOf(";", pSource.IndexOf(pToken))-(pSource.IndexOf(pToken)+pToken.Length) );
+			int lStart = pSource.IndexOf(pToken, StringComparison.OrdinalIgnoreCase);
+			return pSource.Substring(lStart+pToken.Length, pSource.IndexOf(";", lStart)-(lStart+pToken.Length) );
 		}
 
 		
@@ -928,6 +928,9 @@ namespace SQLBrowser
 					+ " WHERE booking_id in (" + vBookingSQL + ")";
 				try{
 					RunSQL(vExportSQL);
+					// RunSQL drops the result set when the statement fails.
+					if (aResultDataSet == null)
+						throw new Exception(aResultText);
 				}
 				catch
 				{
@@ -954,7 +957,7 @@ namespace SQLBrowser
 			try
 			{
 				bool vLegalSQL = false;
-				if ((pSQL.IndexOf("delete from") != -1) || (pSQL.IndexOf("update") != -1)) 
+				if ((pSQL.ToLower().IndexOf("delete from") != -1) || (pSQL.ToLower().IndexOf("update") != -1)) 
 				{
 					if(!aSilentMode)
 					{
@@ -1017,8 +1020,12 @@ namespace SQLBrowser
 									// argument, the query returned rows, starts with "select" at
 									// position 0 and mentions "booking". The tagging UPDATE comes
 									// back through RunSQL but is not a select, so it never prompts
-									// again.
+									// again; the select's result and text are kept for the form.
+									System.Data.DataSet lSelectResult = aResultDataSet;
+									string lSelectText = aResultText;
 									tagExportedBookings(pSQL);
+									aResultDataSet = lSelectResult;
+									aResultText = lSelectText;
 								}
 							}
 							#endregion
