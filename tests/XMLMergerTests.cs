@@ -7,6 +7,11 @@ namespace Tests
 {
 	public class XMLMergerTests
 	{
+		private static int main(params string[] pArgs)
+		{
+			return (int)typeof(CXMLMerger).GetMethod("Main", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { pArgs });
+		}
+
 		[Fact]
 		public void MergeAddsTheUpdateSectionsTheOriginalLacksAndKeepsItsOwn()
 		{
@@ -17,6 +22,9 @@ namespace Tests
 			File.WriteAllText(upd, "<ApplicationConfig><Printer>Theirs</Printer><Language>EN</Language></ApplicationConfig>");
 
 			Assert.Equal(1, new CXMLMerger().mergeFiles(ori, upd, dest));
+			// The program exits with 0 after a merge and 1 after a failure.
+			Assert.Equal(0, main(ori, upd, dest));
+			Assert.Equal(1, main(ori, Path.Combine(dir, "none"), Path.Combine(dir, "none", "out.xml")));
 
 			XmlDocument merged = new XmlDocument();
 			merged.Load(dest);

@@ -9,7 +9,8 @@ namespace XMLMerger
 		[STAThread]
 		static int Main(string[] args)
 		{	
-			int retValue=0;
+			// The exit code is 0 after a merge and 1 after a failure or a usage error.
+			int retValue=1;
 			if (args.Length<3)
 			{
 				Console.Out.WriteLine("Syntax error. Usage :" + Environment.NewLine  + 
@@ -20,7 +21,7 @@ namespace XMLMerger
 			else
 			{
 				CXMLMerger xmlMerge=new CXMLMerger();
-				retValue=xmlMerge.mergeFiles(args[0],args[1],args[2]);
+				retValue=xmlMerge.mergeFiles(args[0],args[1],args[2]) == 1 ? 0 : 1;
 			}
 			return retValue;
 		}
@@ -60,15 +61,20 @@ namespace XMLMerger
 
 				// Code page 65001 is UTF-8.
 				XmlTextWriter xtw = new XmlTextWriter(pDestinationFileName, System.Text.Encoding.GetEncoding(65001)); 
-				xtw.Formatting = Formatting.Indented; 
-				xDocNew.WriteTo(xtw);
-				xtw.Close();
+				try
+				{
+					xtw.Formatting = Formatting.Indented; 
+					xDocNew.WriteTo(xtw);
+				}
+				finally
+				{
+					xtw.Close();
+				}
 			}
 			catch (Exception e)
 			{
 				Console.Out.WriteLine("Fatal error merging xml files" + Environment.NewLine + e.Message);
-				// Any failure returns 0 and success returns 1; a missing-arguments call also
-				// returns 0.
+				// Any failure returns 0 and success returns 1.
 				return 0;
 			}
 			return 1;
@@ -92,8 +98,8 @@ namespace XMLMerger
 				Console.Out.WriteLine(xn.Name);
 				// Matched by tag name anywhere in the merged document, not only among direct
 				// children, so an update section is skipped if any element of that name already
-				// exists at any depth.
-				if (documentMerge.GetElementsByTagName(xn.Name).Count==0)
+				// exists at any depth. Comments and other non-element nodes are not sections.
+				if (xn.NodeType == XmlNodeType.Element && documentMerge.GetElementsByTagName(xn.Name).Count==0)
 				{
 					//for that nodes				
 					XmlNode newNode = documentMerge.ImportNode(xn, true);
