@@ -141,6 +141,7 @@ namespace PrinterModule {
 						currentBadgePool = ((PrinterPool)printers[ConfigurationController.clientConfig.Printer]).pool;
 					}
 					catch (Exception e) {
+						throw new Exception("PrinterControl.PrintBadges: no printer " + ConfigurationController.clientConfig.Printer);
 					}
 				} else {
 					try {
@@ -152,6 +153,7 @@ namespace PrinterModule {
 						}
 					}
 					catch (Exception e) {
+						throw new Exception("PrinterControl.PrintBadges: no printer " + ConfigurationController.clientConfig.Printer);
 					}
 				}
 				// A GroupSize of zero or one still queues a single badge.
@@ -200,6 +202,9 @@ namespace PrinterModule {
 					{
 						DomainDataController domainDataController = new DomainDataController();
 
+						// Objects are added under the print threads' lock, so a job still printing
+						// on this engine is not changed under it.
+						lock(typeof(PrinterControl))
 						foreach(CBadge processBadge in pPool)
 						{
 							pEngine.AddPrintObject(new CPrintableBadge(processBadge));

@@ -28,10 +28,12 @@ namespace printEngine
 
         public void Draw(PrintEngine engine, float yPos, Graphics graphics, Rectangle elementBounds)
         {
-            Pen blackPen = new Pen(engine.PrintBrush, 1.0f);
-            // The line spans the element's full width from Left to Right. An offset of 2 places it
-            // near the middle of the 5-unit band.
-            graphics.DrawLine(blackPen, elementBounds.Left, (yPos + 2), elementBounds.Right, (yPos + 2));
+            using (Pen blackPen = new Pen(engine.PrintBrush, 1.0f))
+            {
+                // The line spans the element's full width from Left to Right. An offset of 2 places
+                // it near the middle of the 5-unit band.
+                graphics.DrawLine(blackPen, elementBounds.Left, (yPos + 2), elementBounds.Right, (yPos + 2));
+            }
         }
     }
     #endregion
