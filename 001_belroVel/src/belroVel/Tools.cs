@@ -79,7 +79,7 @@ namespace belroVel
 
 									}	//Loop through split text
 
-									vstr3 = str7.Substring(0,1).ToUpper().Trim() +	str7.Substring(1,str4.Length-1).Trim();
+									vstr3 = str7.Substring(0,1).ToUpper().Trim() +	str7.Substring(1,str7.Length-1).Trim();
 									if (str6.Length == 0)
 										str6 = vstr3;
 									else
@@ -87,7 +87,7 @@ namespace belroVel
 								}
 							}	//Loop through first split text
 
-							vstr3 = str6.Substring(0,1).ToUpper().Trim() +	str6.Substring(1,str3.Length-1).Trim();
+							vstr3 = str6.Substring(0,1).ToUpper().Trim() +	str6.Substring(1,str6.Length-1).Trim();
 							if (vstr2.Length == 0)
 								vstr2 += vstr3;
 							else

@@ -151,10 +151,7 @@ namespace evmeRo {
                                             }
                                         }
                                     }
-                                    // The Substring length comes from the source token, so it
-                                    // matches the rebuilt string only when no piece was dropped.
-                                    // Otherwise it throws and the catch returns the input.
-                                    lWord = lSubDashWord.Substring(0, 1).ToUpper().Trim() + lSubDashWord.Substring(1, tDashWord.Length - 1).Trim();
+                                    lWord = lSubDashWord.Substring(0, 1).ToUpper().Trim() + lSubDashWord.Substring(1, lSubDashWord.Length - 1).Trim();
 
                                     if (lDashWerd.Length == 0) {
                                         lDashWerd = lWord;
@@ -166,7 +163,7 @@ namespace evmeRo {
                                 }
                             }
 
-                            lWord = lDashWerd.Substring(0, 1).ToUpper().Trim() + lDashWerd.Substring(1, tWord.Length - 1).Trim();
+                            lWord = lDashWerd.Substring(0, 1).ToUpper().Trim() + lDashWerd.Substring(1, lDashWerd.Length - 1).Trim();
                             if (lResult.Length == 0) {
                                 lResult += lWord;
                             } else {
