@@ -116,6 +116,10 @@ namespace Tests
 				DateTime.Today.AddHours(10).ToString("yyyy-MM-dd HH:mm:ss"), DateTime.Today.AddHours(12).ToString("yyyy-MM-dd HH:mm:ss"));
 			ConfigurationController.clientConfig.aUsingTalleRelBooking = true;
 			aPanel.resetAndShowPrePanel();
+			// A host without reservations that day gets empty fields.
+			aPanel.hostnamedd.SelectedValue = 2L;
+			using (ReservationForm lReservations = new ReservationForm(aPanel))
+				Assert.Equal("", PanelTests.get<TextBox>(lReservations, "ownername").Text);
 			aPanel.hostnamedd.SelectedValue = 1L;
 			using (ReservationForm lReservations = new ReservationForm(aPanel))
 				PanelTests.click(lReservations, "choosereservationBT_Click");
@@ -123,6 +127,12 @@ namespace Tests
 			typeGuest("Rita Meeting", "Board Ltd");
 			CBadge lBadge = aPanel.saveRegistration();
 			Assert.True(new DomainDataController().getBadge(lBadge.Id).RelatedToReservation);
+
+			// Once the reservation is gone, the link button reports it and opens nothing.
+			new DatabaseController().executeNoneQuery("DELETE FROM reservation");
+			aPanel.getViewState().Badge = new DomainDataController().getBadge(lBadge.Id);
+			PanelTests.answer(DialogResult.OK);
+			PanelTests.click(aPanel, "reservationBT_Click");
 		}
 	}
 }

@@ -53,6 +53,23 @@ namespace Tests
 			pTarget.GetType().GetMethod(pHandler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pTarget, new object[] { null, EventArgs.Empty });
 		}
 
+		/// <summary>Answers the next modal box the code shows, as a user's click would.</summary>
+		internal static void answer(DialogResult pAnswer)
+		{
+			Timer lTimer = new Timer();
+			lTimer.Interval = 100;
+			lTimer.Tick += delegate
+			{
+				foreach (Form lForm in new System.Collections.ArrayList(Application.OpenForms))
+					if (lForm.Modal)
+					{
+						lTimer.Stop();
+						lForm.DialogResult = pAnswer;
+					}
+			};
+			lTimer.Start();
+		}
+
 		internal static bool listed(DataSet pDS, string pColumn, string pValue)
 		{
 			foreach (DataRow lRow in pDS.Tables[0].Rows)
@@ -63,6 +80,10 @@ namespace Tests
 		[Fact]
 		public void AHostIsCreatedInTheHostPanelAndListedWithItsCompany()
 		{
+			CCompany lOther = aDDC.createCompany();
+			lOther.Name = "Other Ltd";
+			aDDC.saveCompany(lOther);
+			Cache.aCompanyDataset = null;
 			hostListPanel lPanel = new hostListPanel(aMainForm);
 			lPanel.ShowHostListEditMode();
 			click(lPanel, "newButton_Click");
@@ -76,6 +97,12 @@ namespace Tests
 			DataSet lGrid = get<DataSet>(lPanel, "GridDataSet");
 			Assert.Equal("Our company", lGrid.Tables["Hosts"].Select("initial = 'HUH'")[0]["company_name"]);
 			Assert.Equal(1, aDDC.getHost(lPanel.Host.Id).CompanyId);
+
+			// Hidden and shown again, the panel keeps the chosen company.
+			get<Joaqs.UI.XpComboBox>(lPanel, "dd_Company").SelectedValue = (int)lOther.Id;
+			lPanel.Visible = false;
+			lPanel.Visible = true;
+			Assert.Equal(lOther.Id, Convert.ToInt64(get<Joaqs.UI.XpComboBox>(lPanel, "dd_Company").SelectedValue));
 			aDDC.deleteHost(aDDC.getHost(lPanel.Host.Id));
 			Assert.Null(aDDC.getHost(lPanel.Host.Id));
 		}
@@ -93,6 +120,18 @@ namespace Tests
 			Assert.True(listed(aDDC.getAllGuestsDataSet(), "lastname", "Guest"));
 			aDDC.deleteGuest(lPanel.Guest);
 			Assert.False(listed(aDDC.getAllGuestsDataSet(), "lastname", "Guest"));
+		}
+
+		[Fact]
+		public void AGuestKeptAtTheDeleteQuestionIsSavedAsItWas()
+		{
+			guestListPanel lPanel = new guestListPanel(aMainForm);
+			lPanel.PrepareGuestList(true);
+			lPanel.Guest = aDDC.getGuest(1);
+			answer(DialogResult.No);
+			click(lPanel, "deleteButton_Click");
+			click(lPanel, "saveButton_Click");
+			Assert.Equal("John Smith", new DomainDataController().getGuest(1).Fullname());
 		}
 
 		[Fact]
@@ -161,6 +200,10 @@ namespace Tests
 		public void ACompanyIsRenamedInTheCompaniesPanel()
 		{
 			CompaniesPanel lPanel = new CompaniesPanel(aMainForm);
+			// Unlocked, Save waits for a company to be shown.
+			ConfigurationController.clientConfig.aFieldsEnabled = true;
+			lPanel.setReadWriteForFields();
+			Assert.False(get<Control>(lPanel, "bt_SaveCompany").Enabled);
 			lPanel.ShownCompany = aDDC.getCompany(1);
 			get<TextBox>(lPanel, "in_CompanyName").Text = "Head office";
 			click(lPanel, "bt_SaveCompany_Click");

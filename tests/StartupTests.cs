@@ -100,6 +100,10 @@ namespace Tests
 			createDatabase();
 			ConfigurationController.readConfiguration(ConfigurationController.ConfigType.Client);
 			ConfigurationController.clientConfig.UsingTalleRelBooking = true;
+			// The shared mail server, set at another desk that has the e-mail feature.
+			SystemConfig lShared = new SystemConfig();
+			lShared.EMailServer = "mail.example.com";
+			lShared.saveConfiguration();
 			Form1 lMainForm = (Form1)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Form1));
 			using (configForm lSettings = new configForm(lMainForm))
 			{
@@ -115,6 +119,7 @@ namespace Tests
 			// Booking integration needs FEATURE_ROM_INTEGRATION: a saved true comes back false.
 			Assert.False(ConfigurationController.clientConfig.UsingTalleRelBooking);
 			Assert.Equal(1, ConfigurationController.clientConfig.ReceptionLocationId);
+			Assert.Equal("mail.example.com", new SystemConfig().EMailServer);
 			using (configForm lSettings = new configForm(lMainForm))
 			{
 				Assert.Equal("25", PanelTests.get<TextBox>(lSettings, "updateFrequence").Text);

@@ -51,11 +51,11 @@ namespace TestCtrl
 
             // Dates are compared as 14-digit yyyyMMddHHmmss numbers, so the badge date columns
             // must hold that form for number order to match time order. A badge is kept when it
-            // spans the range start, spans the range end, or lies inside the range, and every
-            // comparison is strict.
+            // spans the range start, spans the range end, or lies inside the range, its edges
+            // included.
             durationSQL = "( (badge.start_date < " + startDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   > " + startDate.ToString("yyyyMMddHHmmss") +
                          ") OR (badge.start_date < " + endDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   > " + endDate.ToString("yyyyMMddHHmmss") +
-                         ") OR (badge.start_date > " + startDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   < " + endDate.ToString("yyyyMMddHHmmss") + ") )";
+                         ") OR (badge.start_date >= " + startDate.ToString("yyyyMMddHHmmss") + " AND  badge.end_date   <= " + endDate.ToString("yyyyMMddHHmmss") + ") )";
 
 
             if (pGuestFirstname.Length > 0 || pGuestLastname.Length > 0)
@@ -115,7 +115,16 @@ namespace TestCtrl
             else
                 detailSQL = strSQL + " WHERE " + durationSQL;            
 
-            DataSet dSet = (DataSet)dbController.getDataSet(detailSQL);
+            DataSet dSet;
+            try
+            {
+                dSet = (DataSet)dbController.getDataSet(detailSQL);
+            }
+            finally
+            {
+                dbController.closeConnection();
+                dbController.Dispose();
+            }
 
             return transformDataSet(dSet);
         }

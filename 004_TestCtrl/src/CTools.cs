@@ -325,7 +325,7 @@ namespace TestCtrl {
 
 
             timer = DateTime.Now.Subtract(start);
-            CLogger.trace("Execution time: " + timer.Milliseconds + " ms.");
+            CLogger.trace("Execution time: " + timer.TotalMilliseconds + " ms.");
 
 
             return errorMessage;
@@ -336,7 +336,7 @@ namespace TestCtrl {
         /// </summary>
         public static Version getNewestVersionFromWeb()
         {
-            string URL = "http://help.example/png/png_version.xml";
+            string URL = "https://help.example/png/png_version.xml";
             XmlTextReader reader = null;
             Version newVersion = null;
             try
@@ -391,7 +391,7 @@ namespace TestCtrl {
         /// </summary>
         public static string getNewestVersionLink()
         {
-            string URL = "http://help.example/png/png_version.xml";
+            string URL = "https://help.example/png/png_version.xml";
             XmlTextReader reader = null;
             Version newVersion = null;
             string downloadLink = "";

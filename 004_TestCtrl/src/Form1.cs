@@ -72,7 +72,7 @@ namespace TestCtrl
         private Salamander.Windows.Forms.CollapsiblePanel helpPanel;
         private System.Windows.Forms.Timer updateFormTimer;        
         /// <summary>
-        /// Low word of WParam from the last message passed to PreFilterMessage; read through
+        /// Low word of WParam from the last key press passed to PreFilterMessage; read through
         /// getLastCharacterPressedKeyCode.
         /// </summary>
         private int aLastCharacterPressedKeyCode = 0;
@@ -132,6 +132,7 @@ namespace TestCtrl
             catch (DatabaseException ex)
             {
                 CLogger.error("Database exception : " + ex.Message);
+                wCantLocateDatabase = true;
             }
             catch (DatabaseLoginError ex)
             {
@@ -1181,8 +1182,9 @@ namespace TestCtrl
                 importFrom.ShowDialog();
             }
 
-            // Updated for every message the filter sees, not only for key presses.
-            aLastCharacterPressedKeyCode = (int)m.WParam & 0xFFFF;            
+            // Updated for key presses only.
+            if (m.Msg == WM_KEYDOWN)
+                aLastCharacterPressedKeyCode = (int)m.WParam & 0xFFFF;            
 
             // Returning false lets the key reach the focused control as well.
             return false; // Do NOT discard the message 
@@ -1626,8 +1628,12 @@ namespace TestCtrl
             }
             catch (Exception ex)
             {
-                // A failing alert query shows a message box on every tick until it succeeds.
+                // A failing alert query shows a message box; the timer waits while it is open, so
+                // the boxes do not pile up.
+                bool wTimerRunning = updateFormTimer.Enabled;
+                updateFormTimer.Stop();
                 System.Windows.Forms.MessageBox.Show(ex.Message);
+                updateFormTimer.Enabled = wTimerRunning;
             }
         }
 

@@ -224,7 +224,7 @@ namespace TestCtrl {
 			}
 
 			// The form stays hidden while logging in. The finally block shows it again on every
-			// path.
+			// path but a login, which has closed it.
 			Visible = false;
 			try {
 				DomainDataController dataController = new DomainDataController();
@@ -268,7 +268,8 @@ namespace TestCtrl {
 				MessageForm frm = new MessageForm(message, icon);
 				frm.ShowDialog();
 			} finally {
-				Visible = true;
+				if (!IsDisposed && DialogResult == DialogResult.None)
+					Visible = true;
 			}
 		}
 

@@ -74,6 +74,8 @@ namespace TestCtrl
 				{
 					components.Dispose();
 				}
+				// The progress timer is not in components, so it is stopped here.
+				progressTimer.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -271,7 +273,6 @@ namespace TestCtrl
 				statOutLabel.Text = aOutRegistrated.ToString();
 				statInLabel.Text = aInRegistrated.ToString();
 				statPreLabel.Text = aPreRegistrated.ToString();
-				setLocation();
 				// The pie is hidden when all three counts are zero, so it never gets an all-zero
 				// value set.
 				if (aOutRegistrated > 0 || aInRegistrated > 0 || aPreRegistrated > 0)
@@ -281,6 +282,8 @@ namespace TestCtrl
 				}
 				else
 					this.pieChartCtrl.Visible = false;
+				// Last, so a failed location lookup leaves the pie updated with the labels.
+				setLocation();
 			}
 			catch (Exception ex)
 			{

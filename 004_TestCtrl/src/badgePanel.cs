@@ -674,7 +674,10 @@ namespace TestCtrl
 
 		private void reservationBT_Click(object sender, EventArgs e)
 		{
-			new TestCtrl.panels.ReservationForm(this).ShowDialog();
+			// A form that could not load the badge's reservation has closed itself.
+			TestCtrl.panels.ReservationForm lReservationForm = new TestCtrl.panels.ReservationForm(this);
+			if (!lReservationForm.IsDisposed)
+				lReservationForm.ShowDialog();
 		}
 		#endregion
 	}

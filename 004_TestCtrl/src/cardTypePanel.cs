@@ -254,8 +254,8 @@ namespace TestCtrl
 		{
 			// card type data are cached -> clear cache
 			Cache.aCardTypeDataset = null;
-			// Any failure, including a null CardType when nothing is selected, is swallowed, so
-			// the grid and main window keep their old state.
+			// Any failure, including a null CardType when nothing is selected, is shown, and the
+			// grid and main window keep their old state.
 			try
 			{
 				DomainDataController aDDC = new DomainDataController();			
@@ -264,8 +264,9 @@ namespace TestCtrl
 				mainForm.BaseDataChanged();
 				CardType = null;
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				MessageBox.Show(ex.Message);
 			}
 		}
 

@@ -370,22 +370,22 @@ namespace TestCtrl
             // license
             if (!torraLia.ConfigurationController.license.FeatureEnabled(CLicense.Feature.FEATURE_EMAIL_NOTIFICATION))
             {
-                // Without the e-mail feature, notification is forced off in memory, and the SMTP
-                // fields keep their designer text. The templates below are still parsed.
+                // Without the e-mail feature, notification is forced off in memory. The SMTP
+                // fields and the templates below are still loaded, so a save keeps them.
                 torraLia.ConfigurationController.clientConfig.AutoEmailNotification = false;
             }
             else
             {
                 this.EmailNotificationChkYes.Checked = torraLia.ConfigurationController.clientConfig.AutoEmailNotification;
-                this.SMTPSenderFld.Text = sysConfig.EmailSender;
-                this.SMTPServerFld.Text = sysConfig.EMailServer;
-
-                // A port of 0 or below, including -1, is shown as an empty field.
-                if (sysConfig.EmailServerPort > 0)
-                    this.SMTPPortFld.Text = sysConfig.EmailServerPort.ToString();
-                else
-                    this.SMTPPortFld.Text = "";
             }
+            this.SMTPSenderFld.Text = sysConfig.EmailSender;
+            this.SMTPServerFld.Text = sysConfig.EMailServer;
+
+            // A port of 0 or below, including -1, is shown as an empty field.
+            if (sysConfig.EmailServerPort > 0)
+                this.SMTPPortFld.Text = sysConfig.EmailServerPort.ToString();
+            else
+                this.SMTPPortFld.Text = "";
 
             
 
@@ -2159,11 +2159,10 @@ namespace TestCtrl
         private void choosePrinter_Click(object sender, EventArgs e)
         {
             // The dialog is bound to the print document, so its PrinterSettings hold the chosen
-            // printer's name.
+            // printer's name. Cancel keeps the configured printer.
             printDialog1.Document = this.printDocument1;
-            printDialog1.ShowDialog();
-	
-            this.printerTextbox.Text = printDialog1.PrinterSettings.PrinterName.ToString();
+            if (printDialog1.ShowDialog() == DialogResult.OK)
+                this.printerTextbox.Text = printDialog1.PrinterSettings.PrinterName.ToString();
 
         }
 
@@ -2267,7 +2266,8 @@ namespace TestCtrl
 
         private void cleanDBWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            MessageForm msgform = new MessageForm("Database cleaned", ICON.CHECKMARK);
+            // A failed cleanup shows its error instead.
+            MessageForm msgform = e.Error != null ? new MessageForm(e.Error.Message, ICON.ERROR) : new MessageForm("Database cleaned", ICON.CHECKMARK);
             msgform.ShowDialog();
             this.cleanupBT.Enabled = true;
 

@@ -202,9 +202,9 @@ namespace TestCtrl
 
         private void selectRowForCurrentGuest()
         {
-            // Matches on the hidden id in column 0 and scans only the rows currently visible in
-            // the grid.
-            for (int i = 0; i < dataGrid1.VisibleRowCount; i++)
+            // Matches on the hidden id in column 0 and scans every row of the grid, scrolled out
+            // of view or not.
+            for (int i = 0; i < dataGrid1.BindingContext[dataGrid1.DataSource, dataGrid1.DataMember].Count; i++)
             {
                 object o = dataGrid1[i, 0];
                 if (Convert.ToInt64(o) == Guest.Id)
@@ -575,6 +575,7 @@ namespace TestCtrl
             this.mobilephoneFLD.Visible = vShow;
             this.quickregistrationCHK.Visible = vShow;
             this.notificationAlert.Visible = vShow;
+            this.label3.Visible = vShow;
 
 
 
@@ -603,7 +604,6 @@ namespace TestCtrl
                 this.label3.Visible = false;
             }
             this.label2.Visible = vShow;
-            this.label3.Visible = vShow;
             this.label4.Visible = vShow;
             this.label5.Visible = vShow;
             this.label6.Visible = vShow;
@@ -787,8 +787,10 @@ namespace TestCtrl
                             dmc.deleteGuest(g);
 
                         updateGrid();
+                        // The deleted guest is no longer loaded, so a Save makes a new guest.
+                        Guest = null;
+                        clearFields();
                     }
-                    clearFields();
                 }
             }
             catch (Exception ex)

@@ -933,9 +933,9 @@ DataGridTableStyle myStyle = new System.Windows.Forms.DataGridTableStyle();
 
 	}
 	private void selectRowForCurrentHost() {
-		// Only the rows currently visible in the grid are searched. If the saved host is not among
-		// them, no row is selected.
-		for (int i=0; i < this.dataGrid1.VisibleRowCount; i++) {
+		// Every row of the grid is searched, scrolled out of view or not. If the saved host is not
+		// among them, no row is selected.
+		for (int i=0; i < this.dataGrid1.BindingContext[this.dataGrid1.DataSource, this.dataGrid1.DataMember].Count; i++) {
 				object lHostID = (object) this.dataGrid1[i,0];
 				if (Convert.ToInt64(lHostID) == this.Host.Id) {
 					this.dataGrid1.Select(i);
@@ -1084,8 +1084,12 @@ DataGridTableStyle myStyle = new System.Windows.Forms.DataGridTableStyle();
 
 	private void hostListPanel_VisibleChanged(object sender, EventArgs e) {
 		// This reloads the companies on every show and hide, so company edits made elsewhere
-		// appear. Passing 0 keeps no deleted company in the list.
-		this.updateCompanyDropDown(0);
+		// appear. Only the shown host's company is kept when deleted, and the chosen company stays
+		// chosen.
+		object lSelectedCompany = this.dd_Company.SelectedValue;
+		this.updateCompanyDropDown(Host != null ? Host.CompanyId : 0);
+		if (lSelectedCompany != null)
+			this.dd_Company.SelectedValue = lSelectedCompany;
 	}
 
 	private void resetBT_Click(object sender, EventArgs e) {

@@ -314,8 +314,9 @@ namespace TestCtrl
                     selectRowForCurrentLocation();
                 }
 			}
-			catch(Exception /*exception*/)
+			catch(Exception exception)
 			{
+				MessageBox.Show(exception.Message);
 			}
 		}
 
@@ -326,10 +327,10 @@ namespace TestCtrl
 			{ 
                 if (ConfigurationController.license.MaxLocations > GridDataSet.Tables[0].Rows.Count)
                 {
-                    // Hides New while a new site is being entered. The save handler shows it again
-                    // after a successful save.
-                    this.newButton.Visible = false;
+                    // Hides New while a new site is being entered, after renderLocation has shown
+                    // it. The save handler shows it again after a successful save.
                     LocationObj = null;
+                    this.newButton.Visible = false;
                     this.locationName.Focus();
                 }
                 else
@@ -414,9 +415,8 @@ namespace TestCtrl
         {
             try
             {
-                // Looks only at visible rows, so a saved site that is scrolled out of view is not
-                // selected.
-                for (int i = 0; i < this.dataGrid1.VisibleRowCount; i++)
+                // Looks at every row, so a saved site that is scrolled out of view is selected too.
+                for (int i = 0; i < this.dataGrid1.BindingContext[this.dataGrid1.DataSource, this.dataGrid1.DataMember].Count; i++)
                 {
                     object value = this.dataGrid1[i, 0];
                     // Column 0 holds location_id, which comes from the hidden first column.

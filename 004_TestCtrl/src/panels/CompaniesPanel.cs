@@ -90,7 +90,8 @@ namespace TestCtrl.panels
 		public void setReadWriteForFields()
 		{
 			bt_CreateCompany.Enabled = ConfigurationController.clientConfig.aFieldsEnabled;
-			bt_SaveCompany.Enabled = ConfigurationController.clientConfig.aFieldsEnabled;
+			// Saving needs a shown company, as in updatePanel.
+			bt_SaveCompany.Enabled = ConfigurationController.clientConfig.aFieldsEnabled && ShownCompany != null;
 			in_CompanyDisplayName.ReadOnly = !ConfigurationController.clientConfig.aFieldsEnabled;
 			in_CompanyName.ReadOnly = !ConfigurationController.clientConfig.aFieldsEnabled;
 			cb_CompanyDeleted.Enabled = ConfigurationController.clientConfig.aFieldsEnabled;
@@ -453,7 +454,7 @@ namespace TestCtrl.panels
 						domainData.addAllHostsToCompany(Convert.ToInt32(aRow["company_id"].ToString()));
 					}
 				}
-				catch (Exception) { }
+				catch (Exception ex) { MessageBox.Show(ex.Message); }
 			}
 		}
 

@@ -63,7 +63,7 @@ namespace TestCtrl.panels
 			catch(Exception)
 			{
 				// Any failure while loading the linked reservation is shown as a deleted
-				// reservation.
+				// reservation, and the closed form is not shown.
 				MessageBox.Show(CTools.getTranslation("msg_reservation_deleted"));
 				this.Close();
 			}
@@ -231,8 +231,8 @@ namespace TestCtrl.panels
 				reservationdd.DataSource = ds.Tables[0].DefaultView;
 				reservationdd.DisplayMember = "name";
 				reservationdd.ValueMember = "reservation_id";
-				// With no reservations, SelectedValue is null and converts to 0. Any failure in
-				// rendering is ignored, and the fields keep their designer text.
+				// With no reservations, SelectedValue is null and converts to 0. A failure in
+				// rendering leaves the fields empty instead of their designer text.
 				try
 				{
 					long _reservationId = System.Convert.ToInt32(reservationdd.SelectedValue);
@@ -240,6 +240,10 @@ namespace TestCtrl.panels
 				}
 				catch(Exception)
 				{
+					ownername.Text = "";
+					startdateFld.Text = "";
+					enddateFld.Text = "";
+					noteFld.Text = "";
 				}
 			}
 			catch(Exception)
@@ -558,8 +562,10 @@ namespace TestCtrl.panels
 			Color c1 = Color.FromArgb(128,165,207);
 			Color c2 = Color.FromArgb(175,196,222);
 
-			System.Drawing.Drawing2D.LinearGradientBrush Br = new System.Drawing.Drawing2D.LinearGradientBrush(rectangle, c1, c2, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
-			e.Graphics.FillRectangle(Br, rectangle);
+			using (System.Drawing.Drawing2D.LinearGradientBrush Br = new System.Drawing.Drawing2D.LinearGradientBrush(rectangle, c1, c2, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			{
+				e.Graphics.FillRectangle(Br, rectangle);
+			}
 				
 		}
 
