@@ -993,7 +993,7 @@ namespace torraLia
                 myDC.executeNoneQuery(insertStatement);
                 // The new id is the one given to this connection's insert, so another client's
                 // insert in between is not taken.
-                string query = myDC.UsingSQLLite() ? "Select last_insert_rowid() AS max_id" : "Select @@IDENTITY AS max_id";
+                string query = "Select [LASTINSERTID] AS max_id";
                 DataSet myDS = myDC.getDataSet(query);
                 CBadge rBadge = new CBadge();
                 // Only Id is set; every other property keeps the CBadge defaults.

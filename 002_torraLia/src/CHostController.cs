@@ -1079,7 +1079,7 @@ namespace torraLia
 				// The cache is cleared first so that getHost rebuilds it with the new row.
 				Cache.ResetHostData();
 
-				String lSQL2 = lDBC.UsingSQLLite() ? "Select last_insert_rowid() as user_id" : "Select @@IDENTITY as user_id";
+				String lSQL2 = "Select [LASTINSERTID] as user_id";
 
 				DataSet lDS = lDBC.getDataSet(lSQL2, "hosts");
 				CHost lHost = getHost((long) Convert.ToInt32(lDS.Tables[0].Rows[0]["user_id"]));

@@ -188,7 +188,7 @@ namespace torraLia
             rDBCtrl.executeNoneQuery(rSQL);
 
 
-            rSQL = rDBCtrl.UsingSQLLite() ? "Select last_insert_rowid() AS max_id" : "Select @@IDENTITY AS max_id";
+            rSQL = "Select [LASTINSERTID] AS max_id";
             DataSet rDS = rDBCtrl.getDataSet(rSQL);
 
             DataRow rDR = rDS.Tables[0].Rows[0];

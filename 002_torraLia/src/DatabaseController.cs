@@ -89,9 +89,10 @@ namespace torraLia
 			return aUsingSQLite;
 		}
 
+		/// <summary>Puts each engine's own syntax in place of [CONCATOPERATOR] and [LASTINSERTID], the id this connection's last insert was given.</summary>
 		private string prepare(string pSql)
 		{
-			return pSql.Replace("[CONCATOPERATOR]", aUsingSQLite ? "||" : "+");
+			return pSql.Replace("[CONCATOPERATOR]", aUsingSQLite ? "||" : "+").Replace("[LASTINSERTID]", aUsingSQLite ? "last_insert_rowid()" : "@@IDENTITY");
 		}
 
 		public DataSet getDataSet(string pSql)

@@ -816,7 +816,7 @@ namespace torraLia{
 				lDB.executeNoneQuery(insertQuery);
 			
 				
-				string query = lDB.UsingSQLLite() ? "Select last_insert_rowid() AS max_id" : "Select @@IDENTITY AS max_id";
+				string query = "Select [LASTINSERTID] AS max_id";
 				System.Data.DataSet lDS = lDB.getDataSet(query);
 				DataRow lDR = lDS.Tables[0].Rows[0];
 
