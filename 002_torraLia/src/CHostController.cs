@@ -583,7 +583,7 @@ namespace torraLia
 			{
 				string lSQL = "UPDATE APPUSER SET company_id = " + companyId.ToString();
 				lDBC.executeNoneQuery(lSQL);
-				Cache.aHostDataset = null;
+				Cache.ResetHostData();
 				setHostCache();
 			}
 			catch (Exception E)
