@@ -541,15 +541,9 @@ namespace torraLia
             string query2 = "";
             DateTime myStartDate = (DateTime)(pOnDate);
             DateTime myEndDate = (DateTime) (pOnDate);
-            // Hours, minutes and seconds are removed. Example: 14:37:25 gives a window from
-            // 00:00:00 to 23:59:59.
-            myStartDate =  myStartDate.AddHours( -myStartDate.Hour ); 
-            myStartDate = myStartDate.AddMinutes( -myStartDate.Minute );
-            myStartDate = myStartDate.AddSeconds( -myStartDate.Second );
-            // The end is derived from the trimmed start rather than from pOnDate.
-            myEndDate = myStartDate.AddHours( 23 ); 
-            myEndDate = myEndDate.AddMinutes(59);
-            myEndDate = myEndDate.AddSeconds(59);
+            // The whole day. Example: 14:37:25 gives a window from 00:00:00 to 23:59:59.
+            myStartDate = Tools.findDayStart(myStartDate);
+            myEndDate = Tools.findDayEnd(myEndDate).AddSeconds(59);
 
             // Only visits with check-in inside the day window and still without checkout are
             // listed, so guests who arrived on an earlier day are not.
@@ -588,12 +582,8 @@ namespace torraLia
             DateTime myStartDate = (DateTime)(pOnDate);
             DateTime myEndDate = (DateTime) (pOnDate);
             // Same window as for check-ins: the day from 00:00:00 to 23:59:59.
-            myStartDate =  myStartDate.AddHours( -myStartDate.Hour ); 
-            myStartDate = myStartDate.AddMinutes( -myStartDate.Minute );
-            myStartDate = myStartDate.AddSeconds( -myStartDate.Second );
-            myEndDate = myStartDate.AddHours( 23 ); 
-            myEndDate = myEndDate.AddMinutes(59);
-            myEndDate = myEndDate.AddSeconds(59);
+            myStartDate = Tools.findDayStart(myStartDate);
+            myEndDate = Tools.findDayEnd(myEndDate).AddSeconds(59);
             
             query2 = "SELECT badge.reservation_id as badge_reservation_id,badge.related_to_reservation as badge_related_to_reservation,badge.alternate_hostname as badge_alternative_hostname,badge.custom_field as custom_field,location.name as location_name,badge.id as badge_id,badge.start_date as badge_start_date,badge.end_date as badge_end_date,badge.comment as badge_comment,badge.state as badge_state,badge.item_id as badge_itemid,appuser.firstname as appuser_firstname,appuser.lastname as appuser_lastname,appuser.company_id as company_id,participant.firstname as participant_firstname,participant.lastname as participant_lastname,participant.company as participant_company,participant.participant_id as participant_participant_id,visit.id as visit_id, visit.checkin_date as visit_checkin_date, visit.checkout_date as visit_checkout_date, visit.checkin_host_id as visit_checkin_host_id, visit.checkout_host_id as visit_checkout_host_id FROM (((Badge RIGHT JOIN Visit ON Badge.id = Visit.badge_id) LEFT JOIN participant ON Badge.participant_id = participant.participant_id) LEFT JOIN appuser ON Badge.host_id = appuser.user_id) LEFT JOIN location ON Badge.expected_checkin_location_id = location.location_id WHERE  Visit.checkout_date > " + myStartDate.ToString("yyyyMMddHHmmss")  + " AND Visit.checkout_date < " + myEndDate.ToString("yyyyMMddHHmmss") + "";
             query1 = "SELECT badge.reservation_id as badge_reservation_id,badge.related_to_reservation as badge_related_to_reservation,badge.alternate_hostname as badge_alternative_hostname,badge.custom_field as custom_field,location.name as location_name,badge.id as badge_id,badge.start_date as badge_start_date,badge.end_date as badge_end_date,badge.comment as badge_comment,badge.state as badge_state,badge.item_id as badge_itemid,appuser.firstname as appuser_firstname,appuser.lastname as appuser_lastname,appuser.company_id as company_id,participant.firstname as participant_firstname,participant.lastname as participant_lastname,participant.company as participant_company,participant.participant_id as participant_participant_id,visit.id as visit_id, visit.checkin_date as visit_checkin_date, visit.checkout_date as visit_checkout_date, visit.checkin_host_id as visit_checkin_host_id, visit.checkout_host_id as visit_checkout_host_id FROM Visit LEFT JOIN Badge ON Visit.badge_id = badge.id LEFT JOIN participant ON Badge.participant_id = participant.participant_id LEFT JOIN appuser ON Badge.host_id = appuser.user_id LEFT JOIN location ON Badge.expected_checkin_location_id = location.location_id WHERE  Visit.checkout_date > " + myStartDate.ToString("yyyyMMddHHmmss") + " AND Visit.checkout_date < " + myEndDate.ToString("yyyyMMddHHmmss") + "";  
@@ -636,11 +626,8 @@ namespace torraLia
             // The day from 00:00:00, with the end 23:59 later, as a badge's day end.
             DateTime myStartDate = (DateTime)(pOnDate);
             DateTime myEndDate = (DateTime)(pOnDate);
-            myStartDate = myStartDate.AddHours(-myStartDate.Hour);
-            myStartDate = myStartDate.AddMinutes(-myStartDate.Minute);
-            myStartDate = myStartDate.AddSeconds(-myStartDate.Second);
-            myEndDate = myStartDate.AddHours(23);
-            myEndDate = myEndDate.AddMinutes(59);
+            myStartDate = Tools.findDayStart(myStartDate);
+            myEndDate = Tools.findDayEnd(myEndDate);
 
             // With ShowAllPreRegistrations, badges still marked in or out whose current visit
             // checked in before this day are listed again as expected. Without it, only the out

@@ -105,13 +105,8 @@ namespace torraLia
             DateTime dtTO = pVisitDay;
 
             // A call at 14:37:25 gives a window from 00:00:00 to 23:59:59 of that day.
-            dtFROM = dtFROM.AddHours(-dtFROM.Hour);
-            dtFROM = dtFROM.AddMinutes(-dtFROM.Minute);
-            dtFROM = dtFROM.AddSeconds(-dtFROM.Second);
-
-            dtTO = dtFROM.AddHours(23);
-            dtTO = dtTO.AddMinutes(59);
-            dtTO = dtTO.AddSeconds(59);
+            dtFROM = Tools.findDayStart(dtFROM);
+            dtTO = Tools.findDayEnd(dtTO).AddSeconds(59);
 
             // Highest id first, so the latest visit of that day is returned; no match yields
             // VisitId 0.
