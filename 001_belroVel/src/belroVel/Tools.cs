@@ -5,12 +5,9 @@ using System.Security.Cryptography;
 
 namespace belroVel
 {
-	/// <summary>
-	/// NULLDATE has the same value as DateTime.MinValue.
-	/// </summary>
 	public class Tools {
 		//helpful for some datefunctions
-		public static DateTime NULLDATE = new DateTime(0001,0001,0001);
+		public static DateTime NULLDATE = DateTime.MinValue;
 
 		//constructor
 		public Tools(){		}
@@ -36,71 +33,69 @@ namespace belroVel
 			// spaces collapse to one; it's becomes It'S. Empty input returns empty, and on any
 			// exception, including null input, the input comes back unchanged.
 			try{
-				string vstr, vstr2, vstr3;
-				string[] str_array1, str_array2, str_array3;
-				string str, str2;
-				string[] str_array4, str_array5;
-				string str6,str7;
+				string vResult, vSentence, vPiece;
+				string[] vWords, vHyphenParts, vApostropheParts;
+				string vHyphenated,vApostrophed;
 				
-				vstr = "";
+				vResult = "";
 				
 				if (pText.Length > 0) 
 				{
-					vstr2 = "";
-					str_array1 = pText.Split((Char)(' '));
+					vSentence = "";
+					vWords = pText.Split(' ');
 
 					//Loop through split text
-					foreach (string str3 in str_array1) 
+					foreach (string vWord in vWords) 
 					{
-						if (str3!="" ) 
+						if (vWord!="" ) 
 						{
-							str_array2 = str3.Split((Char)('-'));
+							vHyphenParts = vWord.Split('-');
 							
-							str6 = "";
+							vHyphenated = "";
 							
 							//Loop through seconds split text
-							foreach (string str4 in str_array2) 
+							foreach (string vHyphenPart in vHyphenParts) 
 							{
-								if (str4!="" ) 
+								if (vHyphenPart!="" ) 
 								{
-									str_array3 = str4.Split((Char)('\''));
-									str7 ="";
+									vApostropheParts = vHyphenPart.Split('\'');
+									vApostrophed ="";
 									//Loop through third split text
-									foreach (string str5 in str_array3) 
+									foreach (string vApostrophePart in vApostropheParts) 
 									{
-										if (str5!="") 
+										if (vApostrophePart!="") 
 										{
-											vstr3 = str5.Substring(0,1).ToUpper().Trim() +	str5.Substring(1,str5.Length -1).ToLower().Trim();
-											if (str7.Length == 0)
-												str7 = vstr3;
+											vPiece = vApostrophePart.Substring(0,1).ToUpper().Trim() +	vApostrophePart.Substring(1,vApostrophePart.Length -1).ToLower().Trim();
+											if (vApostrophed.Length == 0)
+												vApostrophed = vPiece;
 											else
-												str7 = str7 + "'" + vstr3 ;
+												vApostrophed = vApostrophed + "'" + vPiece ;
 										}
 
 									}	//Loop through split text
 
-									vstr3 = str7.Substring(0,1).ToUpper().Trim() +	str7.Substring(1,str7.Length-1).Trim();
-									if (str6.Length == 0)
-										str6 = vstr3;
+									vPiece = vApostrophed.Substring(0,1).ToUpper().Trim() +	vApostrophed.Substring(1,vApostrophed.Length-1).Trim();
+									if (vHyphenated.Length == 0)
+										vHyphenated = vPiece;
 									else
-										str6 = str6 + "-" + vstr3 ;
+										vHyphenated = vHyphenated + "-" + vPiece ;
 								}
 							}	//Loop through first split text
 
-							vstr3 = str6.Substring(0,1).ToUpper().Trim() +	str6.Substring(1,str6.Length-1).Trim();
-							if (vstr2.Length == 0)
-								vstr2 += vstr3;
+							vPiece = vHyphenated.Substring(0,1).ToUpper().Trim() +	vHyphenated.Substring(1,vHyphenated.Length-1).Trim();
+							if (vSentence.Length == 0)
+								vSentence += vPiece;
 							else
-								vstr2 = vstr2 + " " + vstr3 ;
+								vSentence = vSentence + " " + vPiece ;
 
 						}
 					}	//Loop through split text
-					vstr = vstr2;
+					vResult = vSentence;
 				}
 			
 				
 				
-				return vstr;
+				return vResult;
 			}
 			catch (Exception){
 				return pText;
