@@ -9,7 +9,7 @@ namespace melvoVex
 	public class talleRelComboBox : Joaqs.UI.XpComboBox
 	{
 		// event for NotInList
-		private System.ComponentModel.CancelEventHandler h = null;	
+		private System.ComponentModel.CancelEventHandler _notInList = null;	
 		public ArrayList _data;
 		/// <summary>
 		/// Adds a NotInList event (rather than using the TextChanged event
@@ -17,9 +17,9 @@ namespace melvoVex
 		/// </summary>
 		public event System.ComponentModel.CancelEventHandler NotInList
 		{
-			// Handlers chain in subscription order in h.
-			add { h = (System.ComponentModel.CancelEventHandler)Delegate.Combine(h, value); }
-			remove { h = (System.ComponentModel.CancelEventHandler)Delegate.Remove(h, value); }
+			// Handlers chain in subscription order in _notInList.
+			add { _notInList = (System.ComponentModel.CancelEventHandler)Delegate.Combine(_notInList, value); }
+			remove { _notInList = (System.ComponentModel.CancelEventHandler)Delegate.Remove(_notInList, value); }
 		}
 		
 		private bool _limitToList = true;
