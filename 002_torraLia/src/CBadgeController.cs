@@ -539,8 +539,8 @@ namespace torraLia
             string myQueryTemplate = "";
             string query1 = "";
             string query2 = "";
-            DateTime myStartDate = (DateTime)(pOnDate);
-            DateTime myEndDate = (DateTime) (pOnDate);
+            DateTime myStartDate = pOnDate;
+            DateTime myEndDate = pOnDate;
             // The whole day. Example: 14:37:25 gives a window from 00:00:00 to 23:59:59.
             myStartDate = Tools.findDayStart(myStartDate);
             myEndDate = Tools.findDayEnd(myEndDate).AddSeconds(59);
@@ -579,8 +579,8 @@ namespace torraLia
             string query1 = "";
             string query2 = "";
             
-            DateTime myStartDate = (DateTime)(pOnDate);
-            DateTime myEndDate = (DateTime) (pOnDate);
+            DateTime myStartDate = pOnDate;
+            DateTime myEndDate = pOnDate;
             // Same window as for check-ins: the day from 00:00:00 to 23:59:59.
             myStartDate = Tools.findDayStart(myStartDate);
             myEndDate = Tools.findDayEnd(myEndDate).AddSeconds(59);
@@ -624,8 +624,8 @@ namespace torraLia
             string query2 = "";           
             
             // The day from 00:00:00, with the end 23:59 later, as a badge's day end.
-            DateTime myStartDate = (DateTime)(pOnDate);
-            DateTime myEndDate = (DateTime)(pOnDate);
+            DateTime myStartDate = pOnDate;
+            DateTime myEndDate = pOnDate;
             myStartDate = Tools.findDayStart(myStartDate);
             myEndDate = Tools.findDayEnd(myEndDate);
 

@@ -364,7 +364,7 @@ namespace torraLia
 		/// </summary>
 		public CHost RowToObject(DataSet pDS)
 		{
-			return RowToObject((DataRow) pDS.Tables[0].Rows[0]);
+			return RowToObject(pDS.Tables[0].Rows[0]);
 		}
 
 		public CHost RowToObject(DataRow pDR)
@@ -514,7 +514,7 @@ namespace torraLia
 				
 			}
 			DataSet lDS = lDBC.getDataSet(ourSQL, "hosts");
-			CHost lHost = RowToObject((DataRow) lDS.Tables[0].Rows[0]);
+			CHost lHost = RowToObject(lDS.Tables[0].Rows[0]);
 
 			lDBC.closeConnection();
 			lDBC.Dispose();
@@ -559,7 +559,7 @@ namespace torraLia
 			lCondition = "SELECT * FROM AppUser WHERE " + lCondition;
 
 			DataSet lDS = lDBC.getDataSet(lCondition, "hosts");
-			CHost lHost = RowToObject((DataRow) lDS.Tables[0].Rows[0]);
+			CHost lHost = RowToObject(lDS.Tables[0].Rows[0]);
 
 			lDBC.closeConnection();
 			lDBC.Dispose();
@@ -1082,7 +1082,7 @@ namespace torraLia
 				String lSQL2 = "Select [LASTINSERTID] as user_id";
 
 				DataSet lDS = lDBC.getDataSet(lSQL2, "hosts");
-				CHost lHost = getHost((long) Convert.ToInt32(lDS.Tables[0].Rows[0]["user_id"]));
+				CHost lHost = getHost(Convert.ToInt32(lDS.Tables[0].Rows[0]["user_id"]));
 				Cache.aHost = lHost;
 				return lHost;
 			}

@@ -589,7 +589,7 @@ namespace torraLia{
 				ArrayList lGuestNames = new ArrayList();
 				
 				foreach( DataRow lDR in lDS.Tables[0].Rows )
-					lGuestNames.Add((string)lDR["name"].ToString());
+					lGuestNames.Add(lDR["name"].ToString());
 
 				return lGuestNames;
 				

@@ -231,15 +231,13 @@ namespace torraLia
 		{
 			Hashtable h = (Hashtable) aLayoutMap[(long)0];
 			
-			// The key is cast to int because readBadgeLayouts stores boxed int keys, and a long
-			// key would never match.
-			Layout l = (Layout) h[(int)pLayoutIndex];
+			Layout l = (Layout) h[pLayoutIndex];
 			if (aLayoutMap.ContainsKey(pCompanyLayoutId))
 			{
 				Hashtable ht = (Hashtable)aLayoutMap[pCompanyLayoutId];
-				if ( ht.ContainsKey( (int) pLayoutIndex) )
+				if ( ht.ContainsKey( pLayoutIndex) )
 				{
-					return (Layout)ht[(int)pLayoutIndex];
+					return (Layout)ht[pLayoutIndex];
 				}
 			}
 			return l;
@@ -347,15 +345,15 @@ namespace torraLia
 				{
 					try
 					{
-						string ss = dir.Substring(dir.LastIndexOf("_") + 1);
+						string companyIdText = dir.Substring(dir.LastIndexOf("_") + 1);
 
 						// A non-numeric id, one outside the int range, a repeated id or a bad
 						// layout throws, and that folder is skipped with a log line.
-						Int64 iii = Convert.ToInt32(ss);
+						Int64 companyLayoutId = Convert.ToInt32(companyIdText);
 						Hashtable ht = readBadgeLayouts(dir);
 
 						// The boxed Int64 key matches the long that getLayout uses for lookups.
-						aLayoutMap.Add(  iii , ht );
+						aLayoutMap.Add(  companyLayoutId , ht );
 					}
 					catch (Exception e)
 					{
