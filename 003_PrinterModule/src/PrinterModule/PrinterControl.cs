@@ -36,22 +36,22 @@ namespace PrinterModule {
 			printers = new Hashtable();
 			PrintEngine printEngine =  new PrintEngine(PrintEngine.Layout.Badge, "");
 			printEngine.PrinterSettings.PrinterName = ConfigurationController.clientConfig.Printer;
-			PrinterPool XPrinter = new PrinterPool();
-			XPrinter.pool = new BadgePool();
-			XPrinter.engine = printEngine;
+			PrinterPool printerPool = new PrinterPool();
+			printerPool.pool = new BadgePool();
+			printerPool.engine = printEngine;
 			// The default printer is added first, so a custom printer with the same name shares
 			// its engine and pool.
-			printers.Add(ConfigurationController.clientConfig.Printer, XPrinter);
+			printers.Add(ConfigurationController.clientConfig.Printer, printerPool);
 
 			for(int i=0;i<Custom.Length-1;i+=2){
 				// Check if printer is already added
 				if(!printers.ContainsKey(Custom[i+1])) {
 					printEngine =  new PrintEngine(PrintEngine.Layout.Badge, "");
 					printEngine.PrinterSettings.PrinterName = Custom[i+1];
-					XPrinter = new PrinterPool();
-					XPrinter.pool = new BadgePool();
-					XPrinter.engine = printEngine;
-					printers.Add(Custom[i+1], XPrinter);
+					printerPool = new PrinterPool();
+					printerPool.pool = new BadgePool();
+					printerPool.engine = printEngine;
+					printers.Add(Custom[i+1], printerPool);
 				}
 			}
 
