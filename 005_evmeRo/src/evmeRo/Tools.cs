@@ -133,7 +133,7 @@ namespace evmeRo {
                     foreach (string tWord in lWordList) {
                         if (tWord != "") {
                             string[] lDashList = tWord.Split('-');
-                            string lDashWerd = "";
+                            string lDashWord = "";
                             foreach (string tDashWord in lDashList) {
                                 if (tDashWord != "") {
 
@@ -153,17 +153,17 @@ namespace evmeRo {
                                     }
                                     lWord = lSubDashWord.Substring(0, 1).ToUpper().Trim() + lSubDashWord.Substring(1, lSubDashWord.Length - 1).Trim();
 
-                                    if (lDashWerd.Length == 0) {
-                                        lDashWerd = lWord;
+                                    if (lDashWord.Length == 0) {
+                                        lDashWord = lWord;
                                     } else {
-                                        lDashWerd = lDashWerd + "-" + lWord;
+                                        lDashWord = lDashWord + "-" + lWord;
                                     }
 
 
                                 }
                             }
 
-                            lWord = lDashWerd.Substring(0, 1).ToUpper().Trim() + lDashWerd.Substring(1, lDashWerd.Length - 1).Trim();
+                            lWord = lDashWord.Substring(0, 1).ToUpper().Trim() + lDashWord.Substring(1, lDashWord.Length - 1).Trim();
                             if (lResult.Length == 0) {
                                 lResult += lWord;
                             } else {
