@@ -445,7 +445,7 @@ namespace SQLBrowser
 					//READ SETTINGS FROM CONFIG-FILE AND INSTALLER
 					ConfigurationController.readConfiguration(ConfigurationController.ConfigType.Database);
 
-					if(args[1].ToString().ToLower() == "tag"){
+					if(args[1].ToLower() == "tag"){
 						aSQLScriptFile = args[0];
 						aTagExportedBookings = true;
 						Application.Run(new SQLForm(false));
@@ -594,12 +594,12 @@ namespace SQLBrowser
 				// Keep FORM invisible
 				///////
 				WriteLog("-------------------------- ", DateTime.Now.ToShortDateString()+" -----------------------");
-				WriteLog("Param 1 : ", cmd[0].ToString());
+				WriteLog("Param 1 : ", cmd[0]);
 				
-				if (cmd.Length > 1){WriteLog("Param 2 : ", cmd[1].ToString());}
-				if (cmd.Length > 2){WriteLog("Param 3 : ", cmd[2].ToString());}
-				if (cmd.Length > 3){WriteLog("Param 4 :    ", cmd[3].ToString());}
-				if (cmd.Length > 4){WriteLog("Param 5 :    ", cmd[4].ToString());}
+				if (cmd.Length > 1){WriteLog("Param 2 : ", cmd[1]);}
+				if (cmd.Length > 2){WriteLog("Param 3 : ", cmd[2]);}
+				if (cmd.Length > 3){WriteLog("Param 4 :    ", cmd[3]);}
+				if (cmd.Length > 4){WriteLog("Param 5 :    ", cmd[4]);}
 
 				WriteLog("------------------------------- ", "----------------------------");
 
@@ -680,10 +680,7 @@ namespace SQLBrowser
 				// ToInt16 caps the code page at 32767. A larger value, or a missing key, falls
 				// back to the system default code page.
 				vCodePage		= Convert.ToInt16(ConfigurationManager.AppSettings["ExportEncoding"].ToString());
-				int vUTF8CP		= Encoding.UTF8.CodePage;
-				int vAsciiCP	= Encoding.ASCII.CodePage;
 				int vGetenCP	= Encoding.GetEncoding(vCodePage).CodePage;
-				int vDefaultCP	= Encoding.Default.CodePage;
 			}
 			catch(Exception ex)
 			{
@@ -709,15 +706,15 @@ namespace SQLBrowser
 			// "tag". When [3] is "tag", a fifth argument with the separator is required.
 			if (pParam.Length >= 4)
 			{
-				if(pParam[3].ToString().ToLower() != "tag")
+				if(pParam[3].ToLower() != "tag")
 				{	
 					vTagBookings = false;
-					vSeparator = pParam[3].ToString();
+					vSeparator = pParam[3];
 				} 
 				else
 				{
-					vSeparator = pParam[4].ToString();
-					if (pParam[3].ToString().ToLower() == "tag" )
+					vSeparator = pParam[4];
+					if (pParam[3].ToLower() == "tag" )
 					{
 						vTagBookings = true;
 					}
@@ -798,8 +795,8 @@ namespace SQLBrowser
 				string vParameter = vSQLScript.Substring(vSQLScript.IndexOf("[[")+2, vSQLScript.IndexOf("]]")-(vSQLScript.IndexOf("[[")+2));
 				string[] split = vParameter.Split(':');
        
-				string paramtype = split[0].ToString();
-				string paramname = split[1].ToString();
+				string paramtype = split[0];
+				string paramname = split[1];
 
 				InputBoxResult result = null;
 				switch(paramtype)
@@ -1218,28 +1215,28 @@ namespace SQLBrowser
 			//add header line.
 			if (WriteHeader) 
 			{
-				string[] purge = new string[dt.Columns.Count];
+				string[] fields = new string[dt.Columns.Count];
 				for(int i = 0; i < dt.Columns.Count; i++)
 				{
-					purge[i] = dt.Columns[i].ColumnName;
-					purge[i] = GetWriteableValue(purge[i], pSeparator);
+					fields[i] = dt.Columns[i].ColumnName;
+					fields[i] = GetWriteableValue(fields[i], pSeparator);
 				}
 			
-			file.WriteLine(String.Join(pSeparator, purge));
+			file.WriteLine(String.Join(pSeparator, fields));
 			}
 			
 			//add rows
 			for (int i = 0; i < dt.Rows.Count; i++) 
 			{
 				//write row value
-				string[] purge = new string[dt.Columns.Count];
+				string[] fields = new string[dt.Columns.Count];
 				for(int j =0; j < dt.Columns.Count ;j++)
 				{
 					object o = dt.Rows[i][j];
-					purge[j] = GetWriteableValue(o, pSeparator);
+					fields[j] = GetWriteableValue(o, pSeparator);
 
 				}
-				file.WriteLine(String.Join(pSeparator, purge));
+				file.WriteLine(String.Join(pSeparator, fields));
 
 			} //end foreach
 
