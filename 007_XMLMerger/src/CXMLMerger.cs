@@ -59,8 +59,7 @@ namespace XMLMerger
 				//Merge the files
 				XmlDocument xDocNew=mergeSets(xDocOri,xDocUpdate);
 
-				// Code page 65001 is UTF-8.
-				XmlTextWriter xtw = new XmlTextWriter(pDestinationFileName, System.Text.Encoding.GetEncoding(65001)); 
+				XmlTextWriter xtw = new XmlTextWriter(pDestinationFileName, System.Text.Encoding.UTF8); 
 				try
 				{
 					xtw.Formatting = Formatting.Indented; 
@@ -89,11 +88,11 @@ namespace XMLMerger
 			documentMerge=(XmlDocument)pOriginalDoc.Clone();
 
 			XmlNode updateNode=pUpdateDoc.SelectSingleNode("descendant::ApplicationConfig");
-			XmlNodeList updateRoot=updateNode.ChildNodes;
+			XmlNodeList updateSections=updateNode.ChildNodes;
 
-			XmlNode oRepoNode=documentMerge.SelectSingleNode("descendant::ApplicationConfig");
+			XmlNode mergeRoot=documentMerge.SelectSingleNode("descendant::ApplicationConfig");
 
-			foreach (XmlNode xn in updateRoot)
+			foreach (XmlNode xn in updateSections)
 			{
 				Console.Out.WriteLine(xn.Name);
 				// Matched by tag name anywhere in the merged document, not only among direct
@@ -104,7 +103,7 @@ namespace XMLMerger
 					//for that nodes				
 					XmlNode newNode = documentMerge.ImportNode(xn, true);
 					//the appender
-					oRepoNode.InsertAfter(newNode,oRepoNode.LastChild);
+					mergeRoot.InsertAfter(newNode,mergeRoot.LastChild);
 				}
 			}
 			return documentMerge;
