@@ -38,7 +38,7 @@ namespace TestCtrl
 			this.cancelUpgrade = new Button();
 			this.label1 = new Label();
 			this.label2 = new Label();
-			base.SuspendLayout();
+			this.SuspendLayout();
 			this.curVersionLB.AutoSize = true;
 			this.curVersionLB.Location = new Point(157, 19);
 			this.curVersionLB.Name = "curVersionLB";
@@ -70,23 +70,23 @@ namespace TestCtrl
 			this.label2.Size = new Size(90, 13);
 			this.label2.TabIndex = 7;
 			this.label2.Text = "Available version:";
-			base.AutoScaleDimensions = new SizeF(6f, 13f);
-			base.AutoScaleMode = AutoScaleMode.Font;
-			base.ClientSize = new Size(292, 172);
-			base.Controls.Add(this.label2);
-			base.Controls.Add(this.label1);
-			base.Controls.Add(this.cancelUpgrade);
-			base.Controls.Add(this.newVersionLB);
-			base.Controls.Add(this.curVersionLB);
-			base.FormBorderStyle = FormBorderStyle.FixedDialog;
-			base.Icon = (Icon)resources.GetObject("$this.Icon");
-			base.MaximizeBox = false;
-			base.MinimizeBox = false;
-			base.Name = "Upgrader";
+			this.AutoScaleDimensions = new SizeF(6f, 13f);
+			this.AutoScaleMode = AutoScaleMode.Font;
+			this.ClientSize = new Size(292, 172);
+			this.Controls.Add(this.label2);
+			this.Controls.Add(this.label1);
+			this.Controls.Add(this.cancelUpgrade);
+			this.Controls.Add(this.newVersionLB);
+			this.Controls.Add(this.curVersionLB);
+			this.FormBorderStyle = FormBorderStyle.FixedDialog;
+			this.Icon = (Icon)resources.GetObject("$this.Icon");
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "Upgrader";
 			this.Text = "Check and upgrade";
-			base.Load += this.Upgrader_Load;
-			base.ResumeLayout(false);
-			base.PerformLayout();
+			this.Load += this.Upgrader_Load;
+			this.ResumeLayout(false);
+			this.PerformLayout();
 		}
 
 		public Upgrader()
@@ -124,23 +124,12 @@ namespace TestCtrl
 						{
 							if (reader.NodeType == XmlNodeType.Text && reader.HasValue)
 							{
-								string a;
-								if ((a = nodeName) != null)
+								if (nodeName == "version")
 								{
-									if (!(a == "version"))
-									{
-										if (a == "url")
-										{
-											string value = reader.Value;
-										}
-									}
-									else
-									{
-										// A later version element overwrites an earlier one.
-										// Malformed text throws, and the catch leaves ver at its
-										// last parsed value, or null if none was parsed.
-										ver = new Version(reader.Value);
-									}
+									// A later version element overwrites an earlier one.
+									// Malformed text throws, and the catch leaves ver at its
+									// last parsed value, or null if none was parsed.
+									ver = new Version(reader.Value);
 								}
 							}
 						}
