@@ -118,7 +118,7 @@ namespace TestCtrl
             DataSet dSet;
             try
             {
-                dSet = (DataSet)dbController.getDataSet(detailSQL);
+                dSet = dbController.getDataSet(detailSQL);
             }
             finally
             {

@@ -859,7 +859,7 @@ DataGridTableStyle myStyle = new System.Windows.Forms.DataGridTableStyle();
 	private long getActiveHostId() {
 		int rownum = this.dataGrid1.CurrentCell.RowNumber;
 		this.dataGrid1.Select(this.dataGrid1.CurrentRowIndex);
-		object lReturn = (object) this.dataGrid1[rownum,0];
+		object lReturn = this.dataGrid1[rownum,0];
 		return Convert.ToInt32 ( lReturn.ToString());		
 	}
 	
@@ -936,7 +936,7 @@ DataGridTableStyle myStyle = new System.Windows.Forms.DataGridTableStyle();
 		// Every row of the grid is searched, scrolled out of view or not. If the saved host is not
 		// among them, no row is selected.
 		for (int i=0; i < this.dataGrid1.BindingContext[this.dataGrid1.DataSource, this.dataGrid1.DataMember].Count; i++) {
-				object lHostID = (object) this.dataGrid1[i,0];
+				object lHostID = this.dataGrid1[i,0];
 				if (Convert.ToInt64(lHostID) == this.Host.Id) {
 					this.dataGrid1.Select(i);
 					this.showInputFields(true);

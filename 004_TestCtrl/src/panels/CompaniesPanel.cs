@@ -102,7 +102,7 @@ namespace TestCtrl.panels
 			DomainDataController domainData = new DomainDataController();
 			// The set is copied so that adding the display column does not change the set returned
 			// by the controller.
-			GridDataSet = (DataSet)domainData.getAllCompanies().Copy();
+			GridDataSet = domainData.getAllCompanies().Copy();
 
 			DataColumn dc;
 			// The column may already exist in the source set, and Add then throws. The exception

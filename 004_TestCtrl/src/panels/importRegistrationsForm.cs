@@ -911,7 +911,7 @@ namespace TestCtrl.panels
             int iResultDataIndex = -1;
 
             // check column-1
-            if (Convert.ToInt32(this.column1DD.SelectedValue) == Convert.ToInt32((int)pColDef))
+            if (Convert.ToInt32(this.column1DD.SelectedValue) == (int)pColDef)
             {
                 iResultDataIndex = 0;
             }
