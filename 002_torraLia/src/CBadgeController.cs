@@ -57,12 +57,9 @@ namespace torraLia
                 if (state == "in") { rBadge.State = CBadge.BadgeStatus.InReg; }
                 if (state == "out") { rBadge.State = CBadge.BadgeStatus.OutReg; }
                 // Every value except the text "0" counts as true, including an empty field.
-                bool flag = (pRow["is_recurring"].ToString() == "0" ? false : true);
-                rBadge.RecurringGuest = flag;
-                flag = (pRow["show_on_infosystem"].ToString() == "0" ? false : true);
-                rBadge.ShowOnInfoSystem = flag;
-                flag =  (pRow["print_custom_label"].ToString() == "0" ? false : true);
-                rBadge.PrintCustomLabel = flag;
+                rBadge.RecurringGuest = pRow["is_recurring"].ToString() != "0";
+                rBadge.ShowOnInfoSystem = pRow["show_on_infosystem"].ToString() != "0";
+                rBadge.PrintCustomLabel = pRow["print_custom_label"].ToString() != "0";
                 rBadge.CustomField = pRow["custom_field"].ToString();
                 rBadge.GroupSize = Convert.ToInt32(pRow["group_size"].ToString());
                 rBadge.CurrentVisitId = Convert.ToInt32(pRow["current_visit_id"].ToString());
