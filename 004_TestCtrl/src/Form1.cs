@@ -1018,8 +1018,8 @@ namespace TestCtrl
             try
             {
                 // New fonts are created on every call.
-                System.Drawing.Font wRegularFont = new System.Drawing.Font("Microsoft Sans Serif", (float)8, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
-                System.Drawing.Font wBoldFont = new System.Drawing.Font("Microsoft Sans Serif", (float)8, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point);
+                System.Drawing.Font wRegularFont = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
+                System.Drawing.Font wBoldFont = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point);
 
                 if (pPanel == Panels.BadgePanel_pre || pPanel == Panels.BadgePanel_in || pPanel == Panels.BadgePanel_out || pPanel == Panels.BadgePanel_view)
                 {
