@@ -718,35 +718,35 @@ namespace torraLia
 				{
 					lhosts = lDBC.getDataSet("select * from appuser where company_id = " + pCompanyID + " AND login is not null and login <> '' and login <> 'new' and NOT deleted = 1", "hosts");
 				}
-				DataTable lTaBe = lhosts.Tables["hosts"];
+				DataTable lHostTable = lhosts.Tables["hosts"];
 
 				// Logins must be unique, so importing a row whose login already exists throws
 				// ConstraintException. That exception is what sends the row down the update path
 				// instead of the add path.
-				UniqueConstraint uc = new UniqueConstraint(lTaBe.Columns["login"], true);
+				UniqueConstraint uc = new UniqueConstraint(lHostTable.Columns["login"], true);
 								
-				lTaBe.Constraints.Add(uc);
+				lHostTable.Constraints.Add(uc);
 				
 				// Existing rows must be Unchanged before they are flagged deleted below. Otherwise
 				// they would not show up as Modified in the write-back loop and would never be
 				// saved.
-				lTaBe.AcceptChanges();
+				lHostTable.AcceptChanges();
 
 				// Only imported rows bring a fullname value. Existing rows need the column so that
 				// ImportRow and the write-back loop can read it.
-				lTaBe.Columns.Add("fullname");
+				lHostTable.Columns.Add("fullname");
 
-				foreach(DataRow ldr in lTaBe.Rows)
+				foreach(DataRow ldr in lHostTable.Rows)
 				{
 					ldr["deleted"] = "1";
 				}
 
 				// The import table is assumed to have no deleted column of its own. If it had one,
 				// this Add would throw.
-				lTable.Columns.Add(new DataColumn("deleted", lTaBe.Columns["deleted"].DataType));
+				lTable.Columns.Add(new DataColumn("deleted", lHostTable.Columns["deleted"].DataType));
 				if(lTable.Columns.IndexOf("initial") == -1)
 				{
-					lTable.Columns.Add(new DataColumn("initial", lTaBe.Columns["initial"].DataType));
+					lTable.Columns.Add(new DataColumn("initial", lHostTable.Columns["initial"].DataType));
 				}
 				foreach (DataRow ldr in lTable.Rows)
 				{
@@ -762,7 +762,7 @@ namespace torraLia
 							ldr["initial"] = ldr["login"];
 						}
 						
-						lTaBe.ImportRow(ldr);
+						lHostTable.ImportRow(ldr);
 						
 					}
 					catch (ConstraintException E)
@@ -774,11 +774,11 @@ namespace torraLia
 							// Filter values go inside single quotes, so the login is escaped for
 							// DataTable.Select. Quotes are doubled, for example O'Neil becomes
 							// O''Neil.
-							ldh = lTaBe.Select("login =" + "'" + EscapeFilterValue(Convert.ToString(ldr["login"])) + "'")[0];
+							ldh = lHostTable.Select("login =" + "'" + EscapeFilterValue(Convert.ToString(ldr["login"])) + "'")[0];
 						}
 						else
 						{
-							ldh = lTaBe.Select("login =" + "'" + EscapeFilterValue(Convert.ToString(ldr["login"])) + "' AND company_id = " + pCompanyID)[0];
+							ldh = lHostTable.Select("login =" + "'" + EscapeFilterValue(Convert.ToString(ldr["login"])) + "' AND company_id = " + pCompanyID)[0];
 						}
 					
 						if(ldh != null)
@@ -839,7 +839,7 @@ namespace torraLia
 				// Added rows become new database hosts. Modified rows are existing hosts, either
 				// updated by the import or only flagged deleted. Unchanged rows cannot occur here,
 				// because every existing row was flagged.
-				foreach (DataRow ldr in lTaBe.Rows)
+				foreach (DataRow ldr in lHostTable.Rows)
 				{
 					if (ldr.RowState == DataRowState.Added)
 					{
